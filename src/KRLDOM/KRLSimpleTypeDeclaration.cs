@@ -1,0 +1,12 @@
+namespace BelneVel.KrcFileLib.Code.KRLDOM {
+    /// <summary>
+    /// LANDALIA Roboter Sprache supports C-like enums and structs. Since KRL is not an object oriented
+    /// language this class derives from KRLTypeDeclaration. Therefore it could also contain methods,
+    /// too. The KRC will only evaluate IsEnum = true and IsStruct = true.
+    /// </summary>
+    public abstract class KRLSimpleTypeDeclaration : KRLTypeDeclaration 
+    {
+        public KRLSimpleTypeDeclaration() {
+        }
+    }
+}
