@@ -180,7 +180,7 @@ namespace BelneVel.KrcFileLib.Implementation
 			EKItemState eItemState1)
 		{
 			ModuleProperties prop;
-			prop.SourceType = eSourceType;
+			prop.SourceType = (SourceTypes)eSourceType;
 			prop.DataSize = nDataSize;
 			prop.SourceSize = nSourceSize;
 			prop.SonCounter = nSonCounter;
@@ -195,8 +195,8 @@ namespace BelneVel.KrcFileLib.Implementation
 			prop.HasData = bHasData;
 			prop.User = bstrUser;
 			prop.Comment = bstrComment;
-			prop.ItemState0 = eItemState0;
-			prop.ItemState1 = eItemState1;
+			prop.ItemState0 = (ItemStates)eItemState0;
+			prop.ItemState1 = (ItemStates)eItemState1;
 
 			this.SetCompleted(prop);
 		}

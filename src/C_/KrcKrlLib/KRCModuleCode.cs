@@ -1658,87 +1658,6 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 		}
 	}
 	
-	/// <summary> 
-	/// Specifies the operators for binary operations.
-	/// </summary>
-	public enum KRLCodeBinaryOperatorType {
-		/// <summary>
-		/// Add Operation(+).
-		/// </summary>
-		Add,
-		/// <summary>
-		/// Subtract Operation(-).
-		/// </summary>
-		Subtract,
-		/// <summary>
-		/// Multiply Operation(*).
-		/// </summary>
-		Multiply,
-		/// <summary>
-		/// Divide Operation(/).
-		/// </summary>
-		Divide,
-		/// <summary>
-		/// Modulus Operation(%).
-		/// </summary>
-		Modulus,
-		/// <summary>
-		/// Rest Operation.
-		/// </summary>
-		Rest,
-		/// <summary>
-		/// Assign(=).
-		/// </summary>
-		Assign,
-		/// <summary>
-		/// IdentityInequality Operation(!=).
-		/// </summary>
-		IdentityInequality,
-		/// <summary>
-		/// IdentityEquality Operation(==).
-		/// </summary>
-		IdentityEquality,
-		/// <summary>
-		/// ValueEquality Operation(=).
-		/// </summary>
-		ValueEquality,
-		/// <summary>
-		/// BitwiseOr Operation(B_OR).
-		/// </summary>
-		BitwiseOr,
-		/// <summary>
-		/// BitwiseAnd Operation(B_AND).
-		/// </summary>
-		BitwiseAnd,
-		/// <summary>
-		/// BitwiseXor Operation(B_EXOR).
-		/// </summary>
-		BitwiseXor,
-		/// <summary>
-		/// BooleanOr Operation(OR).
-		/// </summary>
-		BooleanOr,
-		/// <summary>
-		/// BooleanAnd Operation(AND).
-		/// </summary>
-		BooleanAnd,
-		/// <summary>
-		/// LessThan Operation(&lt;).
-		/// </summary>
-		LessThan,
-		/// <summary>
-		/// LessThanOrEqual Operation(&lt;=).
-		/// </summary>
-		LessThanOrEqual,
-		/// <summary>
-		/// GreaterThan Operation(&gt;).
-		/// </summary>
-		GreaterThan,
-		/// <summary>
-		/// GreaterThanOrEqual Operation(=&gt;).
-		/// </summary>
-		GreaterThanOrEqual
-	}
 	/// <summary>
 	/// Represents an operator expression such as a comparison, assignment, or mathematical expression.
 	/// </summary>
@@ -1779,20 +1698,6 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 		}
 	}
 	
-	/// <summary> 
-	/// Specifies the operators for Unary operations.
-	/// </summary>
-	public enum KRLCodeUnaryOperatorType {
-		/// <summary>
-		/// Add Operation(+).
-		/// </summary>
-		Add,
-		/// <summary>
-		/// Subtract Operation(-).
-		/// </summary>
-		Subtract,
-
-	}
 
 
 	/// <summary>
@@ -1842,19 +1747,6 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 		}
 	}
 
-	/// <summary>
-	/// A method argument passing-style.
-	/// </summary>
-	public enum FieldDirections {
-		/// <summary>
-		/// Variable is copied into subroutine
-		/// </summary>
-		In,
-		/// <summary>
-		/// Variable is copied out of subroutine
-		/// </summary>
-		Out
-	}
 	public class KRLArgumentRefereneExpression : KRLExpression {
 		private string parameterName;
 

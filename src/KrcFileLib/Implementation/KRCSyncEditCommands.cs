@@ -107,7 +107,7 @@ namespace BelneVel.KrcFileLib.Implementation
 				Cross3Krc.EKCodeType intType = 0;
 				lineCount = 0;
 				SyncEdit.GetProperties(handle, ref lineCount, ref intType);
-				type = intType;
+				type = (CodeTypes)intType;
 			}
 			catch (COMException err)
 			{

@@ -47,9 +47,9 @@ namespace BelneVel.KrcFileLib.Implementation
 					ref prop.OldParent, ref prop.Parent, ref prop.Visible, 
 					ref prop.Readable, ref prop.Errors, ref prop.Changed, 
 					ref prop.HasData, ref prop.User, ref prop.Comment, ref intState0, ref intState1);
-				prop.SourceType = type;
-				prop.ItemState0 = intState0;
-				prop.ItemState1 = intState1;
+				prop.SourceType = (SourceTypes)type;
+				prop.ItemState0 = (ItemStates)intState0;
+				prop.ItemState1 = (ItemStates)intState1;
 				return prop;
 			}
 			catch (COMException err)

@@ -4,7 +4,6 @@ using CrossKrc = PrimaryInterOp.Cross3Krc;
 
 using BelneVel.KRCModel;
 using BelneVel.KrcFileLib.Messages;
-using BelneVel.KrcFileLib.Service;
 
 namespace BelneVel.KrcFileLib.Implementation
 {

@@ -222,7 +222,7 @@ namespace BelneVel.KrcFileLib.Implementation {
 
 			try {
 				if (allowKSPathSyntax && !IsPathRooted(pathName)) {
-					KrcFileLib.KRCSyncFileCommands.GetFullName( pathName );
+					KRCSyncFileCommands.GetFullName( pathName );
 					return true;
 				}
 			} catch {

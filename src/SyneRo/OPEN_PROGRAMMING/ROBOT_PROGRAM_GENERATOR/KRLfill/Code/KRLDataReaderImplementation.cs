@@ -2,7 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.Runtime.CompilerServices;
 using BelneVel.KrcFileLib.Code;
-using BelneVel.KrcFileLib.Properties;
 
 namespace BelneVel.KrcFileLib.Code
 {

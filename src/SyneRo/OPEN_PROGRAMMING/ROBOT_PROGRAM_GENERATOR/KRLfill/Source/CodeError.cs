@@ -1,5 +1,4 @@
 using BelneVel.KrcFileLib.Implementation;
-using BelneVel.KrcFileLib.Properties;
 using BelneVel.KrcFileLib.Code;
 using BelneVel.KrcFileLib.Code.KRLDOM;
 

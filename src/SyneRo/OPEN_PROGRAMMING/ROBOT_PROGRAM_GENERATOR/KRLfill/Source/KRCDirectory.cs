@@ -1,9 +1,7 @@
 using System.IO;
-using System.Runtime.Remoting.Contexts;
 using BelneVel.KrcFileLib.Implementation;
 using BelneVel.KrcFileLib.Code;
 using BelneVel.KrcFileLib.Code.KRLDOM;
-using BelneVel.KrcFileLib.Properties;
 using System;
 namespace BelneVel.KrcFileLib
 {

@@ -1,0 +1,31 @@
+using System.IO;
+using BelneVel.KrcFileLib.Implementation;
+using Xunit;
+
+namespace KrcFileLib.Tests
+{
+	public class SystemInfoTests
+	{
+		[Fact]
+		public void PathHelpersTellAndExpandKrcPaths()
+		{
+			Assert.True(SystemInfo.IsKRCPath(@"krc:\R1\PICK.src"));
+			Assert.False(SystemInfo.IsKRCPath("/tmp/PICK.src"));
+			Assert.False(SystemInfo.IsKRCPath("/tmp/PICK.src", true));
+
+			Assert.Equal(@"KRC:\R1\PICK.src", SystemInfo.ExpandToKRCPath(@"KRC:\R1\PICK.src"));
+			string mirror = Path.GetFullPath(Path.Combine(@"C:\KRC\ROBOTER", "KRC"));
+			Assert.Equal(Path.Combine(mirror, "R1/PICK.src"), SystemInfo.ExpandToAbsoluteKRCPath(@"KRC:\R1/PICK.src"));
+
+			Assert.True(SystemInfo.IsAbsoluteKRCPath(Path.Combine(SystemInfo.KRCMirrorPath, "R1")));
+			Assert.False(SystemInfo.IsAbsoluteKRCPath(@"KRC:\R1"));
+
+			Assert.True(SystemInfo.IsValidKRLModuleName("PICK.SRC"));
+			Assert.True(SystemInfo.IsValidKRLModuleName("PICK.dat"));
+			Assert.False(SystemInfo.IsValidKRLModuleName("PICK.txt"));
+
+			Assert.Equal(Path.Combine(@"C:\KRC", "BIN"), SystemInfo.GetFullPath(@"%InstallationDir%\BIN"));
+			Assert.Equal(Path.Combine(@"C:\KRC", "DATA"), SystemInfo.GetFullPath("DATA"));
+		}
+	}
+}
