@@ -21,7 +21,8 @@ namespace BelneVel.KrcFileLib.Implementation
 				{
 					KrcServiceFactory factoryOBJ = new KrcServiceFactoryClass();
 					_asyncModule = (PrimaryInterOp.Cross3Krc.ICKAsyncModule)factoryOBJ.GetService("WBC_KrcLib.AsyncModule", "KrcFileLib");
-					Marshal.ReleaseComObject(factoryOBJ);
+					if (Marshal.IsComObject(factoryOBJ))
+						Marshal.ReleaseComObject(factoryOBJ);
 				}
 				return _asyncModule;
 			}

@@ -2,7 +2,6 @@
 // The real service runs on the controller's PC; this assembly only declares what
 // KrcFileLib calls, with the signatures its callers use, and answers through
 // the plain working services beside it (Services.cs).
-using System;
 
 namespace PrimaryInterOp.Cross3Krc
 {
@@ -211,13 +210,5 @@ namespace PrimaryInterOp.Cross3Krc
 		void SetProperties(ICKCallbackModule callback, int jobId, string fullName, int mask, bool visible, bool readable, string user, string comment);
 		void SetUserAttribute(ICKCallbackModule callback, int jobId, string fullName, string attribute, string value);
 		void UserAttributesList(ICKCallbackModule callback, int jobId, string fullName);
-	}
-
-	public class KrcServiceFactoryClass : KrcServiceFactory
-	{
-		public object GetService(string serviceName, string clientName)
-		{
-			throw new NotSupportedException(serviceName + ": no Cross3 service answers");
-		}
 	}
 }

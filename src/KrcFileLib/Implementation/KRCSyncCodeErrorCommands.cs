@@ -18,7 +18,8 @@ namespace BelneVel.KrcFileLib.Implementation
 				{
 					Cross3Krc.KrcServiceFactory krc = new Cross3Krc.KrcServiceFactoryClass();
 					_syncCodeError = (Cross3Krc.ICKSyncCodeError) krc.GetService("WBC_KrcLib.SyncCodeError", "KrcFile");
-					Marshal.ReleaseComObject(krc);
+					if (Marshal.IsComObject(krc))
+						Marshal.ReleaseComObject(krc);
 				}
 				return _syncCodeError;
 			}

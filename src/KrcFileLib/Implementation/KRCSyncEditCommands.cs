@@ -21,7 +21,8 @@ namespace BelneVel.KrcFileLib.Implementation
 				{
 					Cross3Krc.KrcServiceFactory krc = new Cross3Krc.KrcServiceFactoryClass();
 					_syncFile = (Cross3Krc.ICKSyncFile) krc.GetService("WBC_KrcLib.SyncFile", "KrcFile");
-					Marshal.ReleaseComObject(krc);
+					if (Marshal.IsComObject(krc))
+						Marshal.ReleaseComObject(krc);
 				}
 				return _syncFile;
 			}
@@ -37,7 +38,8 @@ namespace BelneVel.KrcFileLib.Implementation
 				{
 					Cross3Krc.KrcServiceFactory krc = new Cross3Krc.KrcServiceFactoryClass();
 					_syncEdit = (Cross3Krc.ICKSyncEdit2) krc.GetService("WBC_KrcLib.SyncEdit", "KrcFile");
-					Marshal.ReleaseComObject(krc);
+					if (Marshal.IsComObject(krc))
+						Marshal.ReleaseComObject(krc);
 				}
 				return _syncEdit;
 			}
@@ -72,7 +74,7 @@ namespace BelneVel.KrcFileLib.Implementation
 			}
 			catch (COMException err)
 			{
-				ComError.Handling((Cross3Krc.IKSyncError)SyncEdit, err);
+				throw ComError.Handling((Cross3Krc.IKSyncError)SyncEdit, err);
 			}
 		}
 

@@ -18,7 +18,8 @@ namespace BelneVel.KrcFileLib.Implementation
 				{
 					Cross3Krc.KrcServiceFactory krc = new Cross3Krc.KrcServiceFactoryClass();
 					_syncFile = (Cross3Krc.ICKSyncFile) krc.GetService("WBC_KrcLib.SyncFile", "KrcFile");
-					Marshal.ReleaseComObject(krc);
+					if (Marshal.IsComObject(krc))
+						Marshal.ReleaseComObject(krc);
 				}
 				return _syncFile;
 			}

@@ -19,7 +19,8 @@ namespace BelneVel.KrcFileLib.Implementation
 				{
 					Cross3Krc.KrcServiceFactory krc = new Cross3Krc.KrcServiceFactoryClass();
 					_syncModule = (Cross3Krc.ICKSyncModule) krc.GetService("WBC_KrcLib.SyncModule", "KrcFile");
-					Marshal.ReleaseComObject(krc);
+					if (Marshal.IsComObject(krc))
+						Marshal.ReleaseComObject(krc);
 				}
 				return _syncModule;
 			}

@@ -115,7 +115,8 @@ namespace BelneVel.KrcFileLib.Implementation
         {
           object tmp = new CrossKrc.KrcServiceFactoryClass();
           _asyncEdit = (CrossKrc.ICKAsyncEdit2)((CrossKrc.IKServiceFactory)tmp).GetService("WBC_KrcLib.AsyncEdit", "KrcFileLib");
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(tmp);
+          if (System.Runtime.InteropServices.Marshal.IsComObject(tmp))
+            System.Runtime.InteropServices.Marshal.ReleaseComObject(tmp);
         }
         return _asyncEdit;
       }

@@ -155,7 +155,8 @@ namespace BelneVel.KrcFileLib.Implementation
         {
           object tmp = new CrossKrc.KrcServiceFactoryClass();
           _asyncFile = (CrossKrc.ICKAsyncFile)((CrossKrc.IKServiceFactory)tmp).GetService("WBC_KrcLib.AsyncFile", "KrcFileLib");
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(tmp);
+          if (System.Runtime.InteropServices.Marshal.IsComObject(tmp))
+            System.Runtime.InteropServices.Marshal.ReleaseComObject(tmp);
         }
         return _asyncFile;
       }
