@@ -4,9 +4,21 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM {
     /// language this class derives from KRLTypeDeclaration. Therefore it could also contain methods,
     /// too. The KRC will only evaluate IsEnum = true and IsStruct = true.
     /// </summary>
-    public abstract class KRLSimpleTypeDeclaration : KRLTypeDeclaration 
+    public class KRLSimpleTypeDeclaration : KRLTypeDeclaration 
     {
         public KRLSimpleTypeDeclaration() {
+        }
+
+        /// <summary>
+        /// Type declarations belong to the data part.
+        /// </summary>
+        public override bool IsDataMember { 
+            get {
+                return true;
+            }
+            set {
+                throw new System.NotSupportedException("IsDataMember can\'t be set for a KRLSimpleTypeDeclaration");
+            }
         }
     }
 }

@@ -75,7 +75,7 @@ namespace BelneVel.KrcFileLib.Code
         {
             get 
             {
-                if(currentMember.IsDataMember) 
+                if(currentMember != null && currentMember.IsDataMember) 
                 {
                     return outputData;
                 }
@@ -278,6 +278,23 @@ namespace BelneVel.KrcFileLib.Code
 
         public virtual void GenerateCodeFromExpression(KRLExpression e, TextWriter w, KRLGeneratorOptions o) 
         {
+            IndentedTextWriter previousSource = outputSource;
+            KRLTypeMember previousMember = currentMember;
+            outputSource = w as IndentedTextWriter;
+            if (outputSource == null)
+            {
+                outputSource = new IndentedTextWriter(w, (o == null ? new KRLGeneratorOptions() : o).IndentString);
+            }
+            currentMember = null;
+            try 
+            {
+                GenerateExpression(e);
+            }
+            finally 
+            {
+                outputSource = previousSource;
+                currentMember = previousMember;
+            }
         }
         
         public virtual void GenerateCodeFromStatement(KRLStatement e, TextWriter dataW, TextWriter sourceW, KRLGeneratorOptions o)
@@ -332,6 +349,10 @@ namespace BelneVel.KrcFileLib.Code
 
         public void ValidateIdentifier(string value)
         {
+            if (!IsValidIdentifier(value))
+            {
+                throw new ArgumentException(string.Format("{0} is a KRL keyword", value), "value");
+            }
         }
 
         public string CreateEscapedIdentifier(string value)
@@ -341,7 +362,7 @@ namespace BelneVel.KrcFileLib.Code
 
         public bool IsValidIdentifier(string value)
         {
-            return true;
+            return !FixedStringLookup.Contains(KRLGeneratorImplementation.keywords, value.ToUpperInvariant(), false);
         }
 
         protected virtual void GenerateSnippetModule(KRLSnippetModule e) 
@@ -365,6 +386,7 @@ namespace BelneVel.KrcFileLib.Code
         protected virtual void GenerateSimpleType(KRLSimpleTypeDeclaration e)
         {
             currentType = e;
+            currentMember = e;
             GenerateTypeStart(e);
             GenerateVariables(e);
             GenerateSnippetMembers(e);
@@ -427,7 +449,12 @@ namespace BelneVel.KrcFileLib.Code
         }
 
         protected virtual void GenerateElementAssignStatement(KRLArrayElementAssignStatement stm) 
-        {}
+        {
+            CurrentOutput.WriteLine();
+            GenerateExpression(stm.Left);
+            CurrentOutput.Write("=");
+            GenerateExpression(stm.Right);
+        }
 
         protected virtual void GenerateHeader(KRLModuleHeader e) 
         {
@@ -446,9 +473,11 @@ namespace BelneVel.KrcFileLib.Code
                 kid = current as KRLSimpleTypeDeclaration;
                 if (kid != null) 
                 {
+                    currentMember = current;
                     if (options.BlankLinesBetweenMembers)
                         CurrentOutput.WriteLine();
                     GenerateCodeFromType(kid, outputData.InnerWriter, outputSource.InnerWriter, options);
+                    currentType = e;
                 }
             }
         }
@@ -489,6 +518,7 @@ namespace BelneVel.KrcFileLib.Code
         private void GenerateVariables(KRLTypeDeclaration e) 
         {
             KRLMemberVariable v;
+            bool first = true;
 
             foreach (KRLTypeMember current in e.Members) 
             {
@@ -496,6 +526,9 @@ namespace BelneVel.KrcFileLib.Code
                 if (v != null) 
                 {
                     currentMember = current;
+                    if ( !IsCurrentModule && !first )
+                        CurrentOutput.Write(", ");
+                    first = false;
                     if ( IsCurrentModule && options.BlankLinesBetweenMembers )
                         CurrentOutput.WriteLine();
                     if ( IsCurrentModule )
@@ -734,7 +767,7 @@ namespace BelneVel.KrcFileLib.Code
             {
                 if (!p.NoDeclaration)
                 {
-                    CurrentOutput.WriteLine("{0} {1}", p.Type.TypeName, p.Name);
+                    CurrentOutput.WriteLine("{0} {1}", GetTypeOutput(p.Type), p.Name);
                 }
             }
         }
@@ -840,10 +873,10 @@ namespace BelneVel.KrcFileLib.Code
                     CurrentOutput.Write("-");
                     break;
                 case KRLCodeUnaryOperatorType.BitwiseNot:
-                    CurrentOutput.Write("B_NOT");
+                    CurrentOutput.Write("B_NOT ");
                     break;
                 case KRLCodeUnaryOperatorType.BooleanNot:
-                    CurrentOutput.Write("NOT");
+                    CurrentOutput.Write("NOT ");
                     break;
             }
         }
@@ -853,20 +886,20 @@ namespace BelneVel.KrcFileLib.Code
             switch (attributes) 
             {
                 case MemberAttributes.Extern:
-                    CurrentOutput.Write("EXT");
+                    CurrentOutput.Write("EXT ");
                     break;
                 case MemberAttributes.Public:
-                    CurrentOutput.Write("PUBLIC");
+                    CurrentOutput.Write("PUBLIC ");
                     break;
                 case MemberAttributes.Global:
-                    CurrentOutput.Write("GLOBAL");
+                    CurrentOutput.Write("GLOBAL ");
                     break;
             }
         }
 
         protected virtual void OutputTypeNamePair(KRLMemberVariable var) 
         {
-            CurrentOutput.Write(var.Type.TypeName);
+            CurrentOutput.Write(GetTypeOutput(var.Type));
             CurrentOutput.Write(" ");
             CurrentOutput.Write(var.Name);
             if (var.Type.ArrayRank > 0 && var.Dimensions.Count == 0) 

@@ -12,16 +12,16 @@ namespace BelneVel.KrcFileLib.Code
 	{
 		#region Fields of the selected programming language elements
 
-		static string[][] keywords = new string[][]{
-                                                       new string[] { },
-                                                       new string[] { "DO", "CA", "IN", "IF", "OR", "TO" },
+		internal static string[][] keywords = new string[][]{
+                                                       null,
+                                                       new string[] { "CA", "DO", "IF", "IN", "OR", "TO" },
                                                        new string[] { "ADD", "DEF", "DIR", "END", "EXT", "FOR", "GET", "INT", "LIN", "NOT", "OUT", "POS", "PTP", "RUN", "SEC" },
-                                                       new string[] { "ANIN", "AXIS", "B_OR", "BOOL", "CASE", "CIRC", "CHAR", "COPY", "DECL", "EDIT", "ELSE", "ENUM", "EXIT", "EXOR", "FIND", "GOTO", "HALT", "LINK", "LOOP", "MOVE", "OPEN", "REAL", "RSYS", "SHOW", "STOP", "TRUE", "THEN", "WAIT", "WHEN" },
-                                                       new string[] { "ANOUT", "B_AND", "B_NOT", "BRAKE", "BREAK", "C_DIS", "C_ORI", "C_PTP", "C_VEL", "CLOSE", "DELAY", "DIGIN", "DRIFT", "ENDIF", "ERASE", "FALSE", "FRAME", "PRINT", "PULSE", "RESET", "START", "STRUC", "UNTIL", "WHILE" },
-                                                       new string[] { "ADJUST", "B_EXOR", "CANCEL", "DEFDAT", "DEFFCT", "DELETE", "ENDDAT", "ENDFCT", "ENDFOR", "EXTFCT", "IMPORT", "INSERT", "PUBLIC", "REPEAT", "RENAME", "RESUME", "RETURN", "SIGNAL", "SWITCH", "SYNACT", "UNLINK", "UPLOAD" },
+                                                       new string[] { "ANIN", "AXIS", "BOOL", "B_OR", "CASE", "CHAR", "CIRC", "COPY", "DECL", "EDIT", "ELSE", "ENUM", "EXIT", "EXOR", "FIND", "GOTO", "HALT", "LINK", "LOOP", "MOVE", "OPEN", "REAL", "RSYS", "SHOW", "STOP", "THEN", "TRUE", "WAIT", "WHEN" },
+                                                       new string[] { "ANOUT", "BRAKE", "BREAK", "B_AND", "B_NOT", "CLOSE", "C_DIS", "C_ORI", "C_PTP", "C_VEL", "DELAY", "DIGIN", "DRIFT", "ENDIF", "ERASE", "FALSE", "FRAME", "PRINT", "PULSE", "RESET", "START", "STRUC", "UNTIL", "WHILE" },
+                                                       new string[] { "ADJUST", "B_EXOR", "CANCEL", "DEFDAT", "DEFFCT", "DELETE", "ENDDAT", "ENDFCT", "ENDFOR", "EXTFCT", "IMPORT", "INSERT", "PUBLIC", "RENAME", "REPEAT", "RESUME", "RETURN", "SIGNAL", "SWITCH", "SYNACT", "UNLINK", "UPLOAD" },
                                                        new string[] { "ANALYSE", "CHANNEL", "CONFIRM", "DEFAULT", "ENDEDIT", "ENDINST", "ENDLOOP", "INSTALL", "LIN_REL", "MOVEOFF", "PTP_REL", "XCHANGE" },
                                                        new string[] { "CIRC_REL", "CONTINUE", "DOWNLOAD", "ENDWHILE", "STARTOFF" },
-                                                       new string[] { "CALIBRATE", "INTERRUPT", "ENDSWITCH" }
+                                                       new string[] { "CALIBRATE", "ENDSWITCH", "INTERRUPT" }
                                                    };
 		
 		#endregion
@@ -90,7 +90,7 @@ namespace BelneVel.KrcFileLib.Code
 				else
 				{	
 				    CurrentOutput.Write("DEFFCT ");
-				    CurrentOutput.Write(e.ReturnType.TypeName);
+				    CurrentOutput.Write(GetTypeOutput(e.ReturnType));
 				    CurrentOutput.Write(" ");
 				}
 				CurrentOutput.Write(e.Name);
@@ -152,10 +152,18 @@ namespace BelneVel.KrcFileLib.Code
 
 		protected override void GenerateAssignStatement(KRLAssignStatement e)
 		{
+			GenerateExpression(e.Left);
+			CurrentOutput.Write(" = ");
+			GenerateExpression(e.Right);
+			CurrentOutput.WriteLine();
 		}
 
 		protected override void GenerateCodeMethodReturnStatement(KRLCodeMethodReturnStatement stm)
 		{
+			if (stm.Expression == null)
+				CurrentOutput.WriteLine("RETURN");
+			else
+				GenerateMethodReturnStatement(new KRLMethodReturnStatement(stm.Expression));
 		}
 
 		protected override void GenerateFoldStatement(KRLFoldStatement stm)
@@ -186,6 +194,8 @@ namespace BelneVel.KrcFileLib.Code
 
 		protected override void GenerateExpressionStatement(KRLExpressionStatement stm)
 		{
+			GenerateExpression(stm.Expression);
+			CurrentOutput.WriteLine();
 		}
 
 		protected override void GenerateGotoStatement(KRLGotoStatement stm)
@@ -195,6 +205,19 @@ namespace BelneVel.KrcFileLib.Code
 
 		protected override void GenerateIterationStatement(KRLIterationStatement stm)
 		{
+			if (stm.InitStatement != null)
+				GenerateStatement(stm.InitStatement);
+			CurrentOutput.Write("WHILE ");
+			GenerateExpression(stm.TestExpression);
+			CurrentOutput.WriteLine();
+			GenerateStatements(stm.Statements);
+			if (stm.IncrementStatement != null)
+			{
+				Indent++;
+				GenerateStatement(stm.IncrementStatement);
+				Indent--;
+			}
+			CurrentOutput.WriteLine("ENDWHILE");
 		}
 
 		protected override void GenerateLabelStatement(KRLLabelStatement stm)
@@ -231,13 +254,13 @@ namespace BelneVel.KrcFileLib.Code
 		protected override void GenerateVariableDeclarationStatement(KRLVariableDeclarationStatement stm)
 		{
 			OutputData.Write("DECL ");
-			OutputData.Write(stm.Type.TypeName);
+			OutputData.Write(GetTypeOutput(stm.Type));
 			OutputData.Write(" ");
 			OutputData.Write(stm.Name);
 			if(stm.InitExpression != null)
 			{
 				OutputData.Write(" = ");
-				GenerateExpression(stm.InitExpression);
+				GenerateCodeFromExpression(stm.InitExpression, OutputData, Options);
 			}
 			OutputData.WriteLine();
 		}
@@ -248,6 +271,7 @@ namespace BelneVel.KrcFileLib.Code
 
 		protected override void GenerateArgumentRefereneExpression(KRLArgumentRefereneExpression e)
 		{
+			CurrentOutput.Write(e.ParameterName);
 		}
 
 
