@@ -1,17 +1,116 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Resources;
+using System.Text;
+using System.Text.RegularExpressions;
 using BelneVel.KrcFileLib.Code.KRLDOM;
 
 namespace BelneVel.KrcFileLib.Code
 {
-    /// <summary>
-    ///    <para>The static methods and properties on this class provide a mechanism to
-    ///       parse KRL source code and use common KRL code generators.</para>
-    /// </summary>
     public class KRLParser
     {
+        private static readonly Regex methodLine = new Regex(@"^(?<global>GLOBAL\s+)?(DEFFCT\s+(?<type>\S+)|DEF)\s+(?<name>\w+)\s*\((?<parameters>[^)]*)\)", RegexOptions.IgnoreCase);
+        private static readonly Regex moduleLine = new Regex(@"^DEFDAT\s+(?<name>\w+)", RegexOptions.IgnoreCase);
+        private static readonly Regex globalLine = new Regex(@"^(DECL\s+)?GLOBAL\s", RegexOptions.IgnoreCase);
+
         internal KRLParser() { }
 
-        public KRLModule Parse(TextReader codeStream) { return null; }
+        /// <summary>
+        /// Builds a KRLModule from the text of a .src or .dat file.
+        /// </summary>
+        public KRLModule Parse(TextReader codeStream)
+        {
+            KRLDataReader reader = new KRLDataReader(codeStream);
+            KRLModule module = new KRLModule(string.Empty);
+            StringBuilder header = new StringBuilder();
+            bool inData = false;
+            while (reader.Read())
+            {
+                KRLCodeTypes type = reader.CodeType;
+                string variableType = reader.VariableType;
+                string variableName = reader.VariableName;
+                string initialisation = reader.VariableInitialisation;
+                int[] lengths = reader.ArrayLength;
+                string code = reader.ReadKrlCode();
+                Match moduleStart = moduleLine.Match(code);
+                if (type == KRLCodeTypes.Header)
+                {
+                    header.Append(code).Append("\r\n");
+                }
+                else if (type == KRLCodeTypes.Method && moduleStart.Success)
+                {
+                    module.Name = moduleStart.Groups["name"].Value;
+                    module.HasData = true;
+                    inData = true;
+                }
+                else if (type == KRLCodeTypes.Method)
+                {
+                    KRLMemberMethod method = ParseMethod(reader, code);
+                    if (module.Name.Length == 0)
+                        module.Name = method.Name;
+                    module.Members.Add(method);
+                }
+                else if (type == KRLCodeTypes.MethodEnd)
+                {
+                    inData = false;
+                }
+                else if (type == KRLCodeTypes.VariableDeclaration && inData)
+                {
+                    KRLMemberVariable variable = new KRLMemberVariable(variableType, variableName);
+                    if (globalLine.IsMatch(code))
+                        variable.Attributes = MemberAttributes.Global;
+                    foreach (int length in lengths)
+                        variable.Dimensions.Add(new KRLSnippetExpression(length.ToString()));
+                    if (initialisation.Length > 0)
+                        variable.InitExpression = new KRLSnippetExpression(initialisation);
+                    module.Members.Add(variable);
+                }
+                else if (type != KRLCodeTypes.WhiteSpace)
+                {
+                    module.Members.Add(new KRLSnippetTypeMember(code, inData));
+                }
+            }
+            if (header.Length > 0)
+                module.Header = new KRLSnippetModuleHeader(header.ToString());
+            return module;
+        }
+
+        /// <summary>
+        /// A method from its DEF or DEFFCT line and its body up to END or ENDFCT.
+        /// </summary>
+        private static KRLMemberMethod ParseMethod(KRLDataReader reader, string code)
+        {
+            Match match = methodLine.Match(code);
+            KRLMemberMethod method = new KRLMemberMethod(match.Groups["name"].Value);
+            if (match.Groups["global"].Success)
+                method.Attributes = MemberAttributes.Global;
+            if (match.Groups["type"].Success)
+                method.ReturnType = new KRLTypeReference(match.Groups["type"].Value);
+
+            Dictionary<string, string> declared = new Dictionary<string, string>(System.StringComparer.OrdinalIgnoreCase);
+            while (reader.Read() && reader.CodeType != KRLCodeTypes.MethodEnd)
+            {
+                if (reader.CodeType == KRLCodeTypes.VariableDeclaration)
+                    declared[reader.VariableName] = reader.VariableType;
+                method.Statements.Add(new KRLSnippetStatement(reader.ReadKrlCode()));
+            }
+
+            foreach (string parameter in match.Groups["parameters"].Value.Split(','))
+            {
+                string[] parts = parameter.Split(':');
+                string name = parts[0].Trim();
+                if (name.Length == 0)
+                    continue;
+                KRLParameterDeclarationExpression declaration = new KRLParameterDeclarationExpression();
+                declaration.Name = name;
+                declaration.NoDeclaration = true;
+                if (parts.Length > 1)
+                    declaration.Direction = parts[1].Trim().ToUpperInvariant() == "OUT" ? FieldDirections.Out : FieldDirections.In;
+                if (declared.ContainsKey(name))
+                    declaration.Type = new KRLTypeReference(declared[name]);
+                method.Parameters.Add(declaration);
+            }
+            return method;
+        }
     }
 }
