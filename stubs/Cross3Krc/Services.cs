@@ -588,7 +588,7 @@ namespace PrimaryInterOp.Cross3Krc
 				case InterpreterRobot:
 					return Controller.Modules(@"KRC:\R1", ".src");
 				case InterpreterSubmit:
-					return Controller.Modules(@"KRC:\", ".sub");
+					return Controller.Modules(@"KRC:\R1", ".sub");
 				default:
 					throw new ControllerException(ControllerException.Refused, "interpreter " + interpreter, "unknown");
 			}

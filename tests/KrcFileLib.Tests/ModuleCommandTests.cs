@@ -55,7 +55,7 @@ namespace KrcFileLib.Tests
 		[Fact]
 		public void AsyncModuleCommandsAnswerThroughEnd()
 		{
-			string folder = KrcFolder.Make("ModuleAsync");
+			string folder = KrcFolder.Make("R1/ModuleAsync");
 			string sub = KrcFolder.Write(folder, "SPS.sub", "&ACCESS RV" + nl + "DEF SPS( )" + nl + "END" + nl);
 			ModuleProperties properties = KRCAsyncModuleCommands.EndGetProperties(KRCAsyncModuleCommands.BeginGetProperties(sub, ModuleInfoPropertyFlags.All, null, null));
 			Assert.Equal(SourceTypes.Sub, properties.SourceType);

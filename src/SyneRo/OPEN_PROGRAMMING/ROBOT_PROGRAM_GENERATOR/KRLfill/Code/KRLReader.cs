@@ -87,7 +87,7 @@ namespace BelneVel.KrcFileLib.Code
 
 	   private static KRLCodeTypes Classify(string code, ref Match match)
 	   {
-		   if (code.Trim().Length == 0)
+		   if (code.Length == 0)
 			   return KRLCodeTypes.WhiteSpace;
 		   string upper = code.ToUpperInvariant();
 		   if (code[0] == ';')
