@@ -104,18 +104,24 @@ namespace KrcFileLib.Tests
 
 			Assert.Equal("(X + 1)", Expression(new KRLBinaryOperatorExpression(Var("X"), KRLCodeBinaryOperatorType.Add, new KRLPrimitiveExpression(1))));
 			Assert.Equal("A = 2" + nl, source.ToString());
+
+			StringWriter data2 = new StringWriter();
+			StringWriter source2 = new StringWriter();
+			generator.GenerateCodeFromStatement(new KRLGotoStatement("DONE"), data2, source2, null);
+			Assert.Equal("GOTO DONE" + nl, source2.ToString());
+			Assert.Equal("", data2.ToString());
 		}
 
 		[Fact]
 		public void KeywordsAreNoIdentifiers()
 		{
 			KRLGenerator generator = KRLDomProvider.CreateGenerator();
-			foreach (string keyword in new[] { "do", "IN", "Def", "B_OR", "circ", "TRUE", "B_AND", "b_not", "CLOSE", "REPEAT", "ENDLOOP", "ENDWHILE", "EndSwitch" })
+			foreach (string keyword in new[] { "do", "IN", "Def", "AND", "B_OR", "circ", "TRUE", "B_AND", "b_not", "CLOSE", "Global", "REPEAT", "ENDLOOP", "ENDWHILE", "EndSwitch", null, "", "1ABC", "A-B", "X\n" })
 			{
 				Assert.False(generator.IsValidIdentifier(keyword), keyword);
 				Assert.Throws<ArgumentException>(() => generator.ValidateIdentifier(keyword));
 			}
-			foreach (string name in new[] { "X", "PICK", "COUNTER", "MY_FRAME" })
+			foreach (string name in new[] { "X", "PICK", "COUNTER", "MY_FRAME", "_P1", "$OV_PRO" })
 			{
 				Assert.True(generator.IsValidIdentifier(name), name);
 				generator.ValidateIdentifier(name);

@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Text.RegularExpressions;
 using System.CodeDom.Compiler;
 using BelneVel.KrcFileLib.Code.KRLDOM;
 
@@ -302,6 +303,7 @@ namespace BelneVel.KrcFileLib.Code
             bool setO = false;
             bool setS = false;
             KRLGeneratorOptions previousOptions = options;
+            KRLTypeMember previousMember = currentMember;
 
             if( outputData != null && (dataW != outputData.InnerWriter)) 
             {
@@ -329,12 +331,14 @@ namespace BelneVel.KrcFileLib.Code
                 }
                 outputSource = new IndentedTextWriter(sourceW, o.IndentString);
             }
+            currentMember = null;
 			try 
 			{
 				GenerateStatement(e);
 			}
 			finally 
 			{
+                currentMember = previousMember;
 				if (setO) 
 				{
                     outputData = null;
@@ -362,7 +366,8 @@ namespace BelneVel.KrcFileLib.Code
 
         public bool IsValidIdentifier(string value)
         {
-            return !FixedStringLookup.Contains(KRLGeneratorImplementation.keywords, value.ToUpperInvariant(), false);
+            return value != null && Regex.IsMatch(value, @"^[A-Za-z_$][A-Za-z0-9_$]*\z")
+                && !FixedStringLookup.Contains(KRLGeneratorImplementation.keywords, value.ToUpperInvariant(), false);
         }
 
         protected virtual void GenerateSnippetModule(KRLSnippetModule e) 

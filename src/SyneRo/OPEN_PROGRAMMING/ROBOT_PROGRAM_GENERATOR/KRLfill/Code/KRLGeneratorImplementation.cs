@@ -15,10 +15,10 @@ namespace BelneVel.KrcFileLib.Code
 		internal static string[][] keywords = new string[][]{
                                                        null,
                                                        new string[] { "CA", "DO", "IF", "IN", "OR", "TO" },
-                                                       new string[] { "ADD", "DEF", "DIR", "END", "EXT", "FOR", "GET", "INT", "LIN", "NOT", "OUT", "POS", "PTP", "RUN", "SEC" },
+                                                       new string[] { "ADD", "AND", "DEF", "DIR", "END", "EXT", "FOR", "GET", "INT", "LIN", "NOT", "OUT", "POS", "PTP", "RUN", "SEC" },
                                                        new string[] { "ANIN", "AXIS", "BOOL", "B_OR", "CASE", "CHAR", "CIRC", "COPY", "DECL", "EDIT", "ELSE", "ENUM", "EXIT", "EXOR", "FIND", "GOTO", "HALT", "LINK", "LOOP", "MOVE", "OPEN", "REAL", "RSYS", "SHOW", "STOP", "THEN", "TRUE", "WAIT", "WHEN" },
                                                        new string[] { "ANOUT", "BRAKE", "BREAK", "B_AND", "B_NOT", "CLOSE", "C_DIS", "C_ORI", "C_PTP", "C_VEL", "DELAY", "DIGIN", "DRIFT", "ENDIF", "ERASE", "FALSE", "FRAME", "PRINT", "PULSE", "RESET", "START", "STRUC", "UNTIL", "WHILE" },
-                                                       new string[] { "ADJUST", "B_EXOR", "CANCEL", "DEFDAT", "DEFFCT", "DELETE", "ENDDAT", "ENDFCT", "ENDFOR", "EXTFCT", "IMPORT", "INSERT", "PUBLIC", "RENAME", "REPEAT", "RESUME", "RETURN", "SIGNAL", "SWITCH", "SYNACT", "UNLINK", "UPLOAD" },
+                                                       new string[] { "ADJUST", "B_EXOR", "CANCEL", "DEFDAT", "DEFFCT", "DELETE", "ENDDAT", "ENDFCT", "ENDFOR", "EXTFCT", "GLOBAL", "IMPORT", "INSERT", "PUBLIC", "RENAME", "REPEAT", "RESUME", "RETURN", "SIGNAL", "SWITCH", "SYNACT", "UNLINK", "UPLOAD" },
                                                        new string[] { "ANALYSE", "CHANNEL", "CONFIRM", "DEFAULT", "ENDEDIT", "ENDINST", "ENDLOOP", "INSTALL", "LIN_REL", "MOVEOFF", "PTP_REL", "XCHANGE" },
                                                        new string[] { "CIRC_REL", "CONTINUE", "DOWNLOAD", "ENDWHILE", "STARTOFF" },
                                                        new string[] { "CALIBRATE", "ENDSWITCH", "INTERRUPT" }
