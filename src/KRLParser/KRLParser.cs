@@ -12,6 +12,9 @@ namespace BelneVel.KrcFileLib.Code
         private static readonly Regex methodLine = new Regex(@"^(?<global>GLOBAL\s+)?(DEFFCT\s+(?<type>\S+)|DEF)\s+(?<name>\w+)\s*\((?<parameters>[^)]*)\)", RegexOptions.IgnoreCase);
         private static readonly Regex moduleLine = new Regex(@"^DEFDAT\s+(?<name>\w+)", RegexOptions.IgnoreCase);
         private static readonly Regex globalLine = new Regex(@"^(DECL\s+)?GLOBAL\s", RegexOptions.IgnoreCase);
+        private static readonly Regex nameList = new Regex(@"^((DECL|GLOBAL|CONST)\s+)*[\w$]+\s+(?<names>[^=;]*)(;.*)?$", RegexOptions.IgnoreCase);
+        private static readonly Regex declaredName = new Regex(@"(?<name>[A-Za-z_$][\w$]*)\s*(?<dims>\[[^\]]*\])?");
+        private static readonly Regex elementIndex = new Regex(@"^[\w$]+\s*\[(?<index>[^\]]*)\]");
 
         internal KRLParser() { }
 
@@ -24,14 +27,22 @@ namespace BelneVel.KrcFileLib.Code
             KRLModule module = new KRLModule(string.Empty);
             StringBuilder header = new StringBuilder();
             bool inData = false;
+            Dictionary<string, KRLMemberVariable> arrays = new Dictionary<string, KRLMemberVariable>(System.StringComparer.OrdinalIgnoreCase);
             while (reader.Read())
             {
                 KRLCodeTypes type = reader.CodeType;
                 string variableType = reader.VariableType;
                 string variableName = reader.VariableName;
                 string initialisation = reader.VariableInitialisation;
-                int[] lengths = reader.ArrayLength;
+                bool element = reader.IsArrayAssignment;
+                int lineNumber = reader.LineNumber;
                 string code = reader.ReadKrlCode();
+                if (reader.LineNumber != lineNumber)
+                {
+                    KRLDataReader joined = new KRLDataReader(new StringReader(code));
+                    joined.Read();
+                    initialisation = joined.VariableInitialisation;
+                }
                 Match moduleStart = moduleLine.Match(code);
                 if (type == KRLCodeTypes.Header)
                 {
@@ -56,14 +67,26 @@ namespace BelneVel.KrcFileLib.Code
                 }
                 else if (type == KRLCodeTypes.VariableDeclaration && inData)
                 {
-                    KRLMemberVariable variable = new KRLMemberVariable(variableType, variableName);
-                    if (globalLine.IsMatch(code))
-                        variable.Attributes = MemberAttributes.Global;
-                    foreach (int length in lengths)
-                        variable.Dimensions.Add(new KRLSnippetExpression(length.ToString()));
-                    if (initialisation.Length > 0)
-                        variable.InitExpression = new KRLSnippetExpression(initialisation);
-                    module.Members.Add(variable);
+                    MatchCollection names = declaredName.Matches(nameList.Match(code).Groups["names"].Value);
+                    for (int i = 0; i < System.Math.Max(1, names.Count); i++)
+                    {
+                        KRLMemberVariable variable = new KRLMemberVariable(variableType, names.Count == 0 ? variableName : names[i].Groups["name"].Value);
+                        if (globalLine.IsMatch(code))
+                            variable.Attributes = MemberAttributes.Global;
+                        if (names.Count > 0 && names[i].Groups["dims"].Success)
+                            foreach (string length in names[i].Groups["dims"].Value.Trim('[', ']').Split(','))
+                                variable.Dimensions.Add(new KRLSnippetExpression(length.Trim()));
+                        if (initialisation.Length > 0)
+                            variable.InitExpression = new KRLSnippetExpression(initialisation);
+                        if (variable.Dimensions.Count > 0)
+                            arrays[variable.Name] = variable;
+                        module.Members.Add(variable);
+                    }
+                }
+                else if (element && inData && arrays.ContainsKey(variableName))
+                {
+                    KRLArrayIndexerExpression left = new KRLArrayIndexerExpression(new KRLVariableRefereneExpression(variableName), new KRLExpression[] { new KRLSnippetExpression(elementIndex.Match(code).Groups["index"].Value) });
+                    arrays[variableName].ArrayElementAssignments.Add(new KRLArrayElementAssignStatement(left, new KRLSnippetExpression(initialisation)));
                 }
                 else if (type != KRLCodeTypes.WhiteSpace)
                 {

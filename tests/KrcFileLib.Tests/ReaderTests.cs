@@ -100,6 +100,11 @@ namespace KrcFileLib.Tests
 			Assert.Equal(string.Join(Environment.NewLine, "    PTP HOME", "    ;FOLD INNER", "    LIN P1", "    ;ENDFOLD"), reader.ReadOuterFold());
 			Assert.Equal(10, reader.LineNumber);
 			Assert.Equal(KRLCodeTypes.FoldEnd, reader.CodeType);
+
+			reader = new KRLSourceReader(Text(";FOLD INI\n  ;FOLD BASISTECH INI\n    BAS (#INITMOV,0 )\n  ;ENDFOLD\n  ;FOLD USER INI\n    $VEL.CP = SPEED\n  ;ENDFOLD\n;ENDFOLD\nPTP HOME\n"));
+			reader.MoveToFold();
+			Assert.Equal(6, reader.ReadOuterFold().Split(Environment.NewLine).Length);
+			Assert.Equal(8, reader.LineNumber);
 		}
 
 		[Fact]
@@ -127,8 +132,15 @@ namespace KrcFileLib.Tests
 			Assert.Equal("&ACCESS RV\nDEF PICK(N :IN)\n   INT N\n   ; start\n   ;FOLD MOVE ;%{PE}\n   PTP HOME\n   ;FOLD INNER\n   LIN P1\n   ;ENDFOLD\n   ;ENDFOLD\n"
 				+ "   COUNT = COUNT + N\nEND\nGLOBAL DEFFCT REAL HALF(V :OUT)\n   DECL REAL V\n   RETURN V / 2\nENDFCT\n; ENDFOLD", sourceOut.ToString().Replace("\r\n", "\n"));
 			KRLDomProvider.CreateGenerator().GenerateCodeFromModule(data, dataOut, new StringWriter(), null);
-			Assert.Equal("&ACCESS RV\n&PARAM TEMPLATE = Vorgabe\nDEFDAT PICK\n; counters\nTABLE[2,1]=5\nGLOBAL ENUM COLOR RED, GREEN\n;FOLD POSITIONS\n;ENDFOLD\n"
-				+ "GLOBAL INT COUNT = 3\nINT TABLE[3, 2]\nE6POS HOME = {X 0.0, Y 0.0}\nENDDAT", dataOut.ToString().Replace("\r\n", "\n"));
+			Assert.Equal("&ACCESS RV\n&PARAM TEMPLATE = Vorgabe\nDEFDAT PICK\n; counters\nGLOBAL ENUM COLOR RED, GREEN\n;FOLD POSITIONS\n;ENDFOLD\n"
+				+ "GLOBAL INT COUNT = 3\nINT TABLE[3, 2]\nTABLE[2,1]=5\nE6POS HOME = {X 0.0, Y 0.0}\nENDDAT", dataOut.ToString().Replace("\r\n", "\n"));
+
+			data = KRLDomProvider.CreateParser().Parse(new StringReader("DEFDAT CELL\nDECL REAL LOW, HIGH ; limits\nDECL FRAME TOOL1={X 10.0, Y 0.0, $\n  Z 150.0}\n"
+				+ "DECL CHAR NAME[8]\nNAME[]=\"SEAM A\"\nDECL INT A[2], B[3,2]\nB[3,2]=9\nNAME=1\nENDDAT\n"));
+			dataOut = new StringWriter();
+			KRLDomProvider.CreateGenerator().GenerateCodeFromModule(data, dataOut, new StringWriter(), null);
+			Assert.Equal("&ACCESS RV\nDEFDAT CELL\nNAME=1\nREAL LOW\nREAL HIGH\nFRAME TOOL1 = {X 10.0, Y 0.0, Z 150.0}\nCHAR NAME[8]\nNAME[]=\"SEAM A\"\nINT A[2]\nINT B[3, 2]\nB[3,2]=9\nENDDAT",
+				dataOut.ToString().Replace("\r\n", "\n"));
 		}
 
 		[Fact]

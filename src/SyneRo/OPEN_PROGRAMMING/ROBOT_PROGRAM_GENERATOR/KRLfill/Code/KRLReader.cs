@@ -22,8 +22,6 @@ namespace BelneVel.KrcFileLib.Code
 	   private TextReader input;
 	   private System.Xml.ReadState readState = System.Xml.ReadState.Initial;
 	   private string line;
-	   private string lookahead;
-	   private bool hasLookahead;
 	   private int lineNumber;
 	   private int linePosition;
 	   private KRLCodeTypes codeType = KRLCodeTypes.WhiteSpace;
@@ -41,8 +39,7 @@ namespace BelneVel.KrcFileLib.Code
 	   {
 		   if (readState == System.Xml.ReadState.EndOfFile || readState == System.Xml.ReadState.Closed)
 			   return false;
-		   string next = hasLookahead ? lookahead : input.ReadLine();
-		   hasLookahead = false;
+		   string next = input.ReadLine();
 		   line = next;
 		   match = Match.Empty;
 		   if (next == null)
@@ -121,17 +118,6 @@ namespace BelneVel.KrcFileLib.Code
 			   return KRLCodeTypes.Assignment;
 		   match = Match.Empty;
 		   return KRLCodeTypes.Expression;
-	   }
-
-	   private bool NextIsFoldEnd()
-	   {
-		   if (!hasLookahead && readState != System.Xml.ReadState.Closed)
-		   {
-			   lookahead = input.ReadLine();
-			   hasLookahead = true;
-		   }
-		   Match unused = Match.Empty;
-		   return lookahead != null && Classify(lookahead.TrimStart(), ref unused) == KRLCodeTypes.FoldEnd;
 	   }
 
 	   private KRLCodeTypes MoveWhile(Func<bool> skip)
@@ -230,7 +216,15 @@ namespace BelneVel.KrcFileLib.Code
 	   /// not followed by an other 'ENDFOLD'.</returns>
        public virtual string ReadOuterFold()
        {
-		   return ReadUntil(() => codeType == KRLCodeTypes.FoldEnd && !NextIsFoldEnd(), true);
+		   int opened = 0;
+		   return ReadUntil(delegate
+		   {
+			   if (codeType == KRLCodeTypes.Fold)
+				   opened++;
+			   else if (codeType == KRLCodeTypes.FoldEnd && opened-- == 0)
+				   return true;
+			   return false;
+		   }, true);
        }
 
 	   //= = = = = = = = = = = = = = = = = = = = = = = = = =
