@@ -32,7 +32,11 @@ namespace KrcFileLib.Tests
 			KRCDirectory.Delete(folder + "/Program");
 			Assert.False(KRCDirectory.Exists(folder + "/Program"));
 			Assert.Throws<KRCException>(() => KRCDirectory.GetFiles(folder + "/Program"));
-			Assert.Throws<ArgumentOutOfRangeException>(() => new KRCDirectoryInfo(Path.Combine(BelneVel.KrcFileLib.Implementation.SystemInfo.KRCMirrorPath, "Dirs")));
+			Assert.Equal(folder + "/C", new KRCDirectoryInfo(folder).CreateSubdirectory("C").FullName);
+			Assert.True(KRCDirectory.Exists(folder + "/C"));
+			string mirrorPath = BelneVel.KrcFileLib.Implementation.SystemInfo.ExpandToAbsoluteKRCPath(folder + "/C");
+			Assert.Throws<ArgumentOutOfRangeException>(() => new KRCDirectoryInfo(mirrorPath));
+			Assert.Throws<ArgumentOutOfRangeException>(() => new KRCFileInfo(mirrorPath));
 		}
 
 		[Fact]

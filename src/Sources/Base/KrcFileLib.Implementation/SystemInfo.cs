@@ -59,7 +59,7 @@ namespace BelneVel.KrcFileLib.Implementation {
 					}
 				catch (NullReferenceException) {}
 				if (result == String.Empty)
-					result = @"C:\KRC\ROBOTER";
+					result = Path.GetFullPath(@"C:\KRC\ROBOTER");
 				else
 					result = GetFullPath(result);
 
@@ -160,7 +160,7 @@ namespace BelneVel.KrcFileLib.Implementation {
 						pathName = pathName.Substring(1);
 
 					// replace / by \\
-					pathName = Path.Combine(@"KRC:\", pathName.Replace('/', '\\'));
+					pathName = @"KRC:\" + pathName.Replace('/', Path.DirectorySeparatorChar);
 				}
 			}
 			
@@ -265,7 +265,7 @@ namespace BelneVel.KrcFileLib.Implementation {
 		public static bool IsValidKRLModuleName(string pathName) {
 			string extension = Path.GetExtension(pathName);
 			for (int index = 0; index < ValidKRLModuleExtensions.Length; ++index)
-				if (String.Compare(extension, 0, ValidKRLModuleExtensions[index], 0, 4, true, CultureInfo.InvariantCulture) == 0)
+				if (String.Compare(extension, ValidKRLModuleExtensions[index], true, CultureInfo.InvariantCulture) == 0)
 					return true;
 			return false;
 		}
@@ -278,7 +278,7 @@ namespace BelneVel.KrcFileLib.Implementation {
 		internal static bool IsPathRooted(string path) {
 			if (path != null) {
 				int length = path.Length;
-				if (length >= 1 && path[0] == Path.DirectorySeparatorChar || length >= 2 && path[1] == Path.VolumeSeparatorChar || length >= 4 && path[3] == Path.VolumeSeparatorChar)
+				if (length >= 1 && path[0] == Path.DirectorySeparatorChar || length >= 2 && path[1] == ':' || length >= 4 && path[3] == ':')
 					return true;
 			}
 			return false;

@@ -169,7 +169,7 @@ namespace BelneVel.KrcFileLib
 
 			System.IO.Directory.CreateDirectory(strFullName);
 
-			return new KRCDirectoryInfo(strFullName);
+			return new KRCDirectoryInfo(System.IO.Path.Combine(FullName, path));
 		}
 
 
