@@ -113,9 +113,13 @@ namespace BelneVel.KrcFileLib.Code
             Dictionary<string, string> declared = new Dictionary<string, string>(System.StringComparer.OrdinalIgnoreCase);
             while (reader.Read() && reader.CodeType != KRLCodeTypes.MethodEnd)
             {
-                if (reader.CodeType == KRLCodeTypes.VariableDeclaration)
-                    declared[reader.VariableName] = reader.VariableType;
-                method.Statements.Add(new KRLSnippetStatement(reader.ReadKrlCode()));
+                bool declaration = reader.CodeType == KRLCodeTypes.VariableDeclaration;
+                string variableType = reader.VariableType;
+                string line = reader.ReadKrlCode();
+                if (declaration)
+                    foreach (Match name in declaredName.Matches(nameList.Match(line).Groups["names"].Value))
+                        declared[name.Groups["name"].Value] = variableType;
+                method.Statements.Add(new KRLSnippetStatement(line));
             }
 
             foreach (string parameter in match.Groups["parameters"].Value.Split(','))
@@ -129,8 +133,9 @@ namespace BelneVel.KrcFileLib.Code
                 declaration.NoDeclaration = true;
                 if (parts.Length > 1)
                     declaration.Direction = parts[1].Trim().ToUpperInvariant() == "OUT" ? FieldDirections.Out : FieldDirections.In;
-                if (declared.ContainsKey(name))
-                    declaration.Type = new KRLTypeReference(declared[name]);
+                string declaredAs = name.TrimEnd('[', ']').Trim();
+                if (declared.ContainsKey(declaredAs))
+                    declaration.Type = new KRLTypeReference(declared[declaredAs]);
                 method.Parameters.Add(declaration);
             }
             return method;

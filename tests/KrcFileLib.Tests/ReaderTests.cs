@@ -141,6 +141,10 @@ namespace KrcFileLib.Tests
 			KRLDomProvider.CreateGenerator().GenerateCodeFromModule(data, dataOut, new StringWriter(), null);
 			Assert.Equal("&ACCESS RV\nDEFDAT CELL\nNAME=1\nREAL LOW\nREAL HIGH\nFRAME TOOL1 = {X 10.0, Y 0.0, Z 150.0}\nCHAR NAME[8]\nNAME[]=\"SEAM A\"\nINT A[2]\nINT B[3, 2]\nB[3,2]=9\nENDDAT",
 				dataOut.ToString().Replace("\r\n", "\n"));
+
+			KRLMemberMethod move = (KRLMemberMethod)KRLDomProvider.CreateParser().Parse(new StringReader("DEF MOVE(A :IN, B :OUT, T[] :OUT)\n  INT A, B\n  REAL T[]\n  B = A * 2\nEND\n")).Members[0];
+			Assert.Equal(new object[] { "INT", "INT", "T[]", "REAL", 3 }, new object[] { move.Parameters[0].Type.TypeName, move.Parameters[1].Type.TypeName,
+				move.Parameters[2].Name, move.Parameters[2].Type.TypeName, move.Statements.Count });
 		}
 
 		[Fact]
