@@ -47,7 +47,7 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM {
         }
         public KRLTypeReference Type { 
             get  {
-                if (type == null)  type = new KRLTypeReference("");
+                if (type == null)  type = new KRLTypeReference((KRLTypeReference)null, 0);
                 return type;
             }
             set {

@@ -85,6 +85,11 @@ namespace KrcFileLib.Tests
 				+ "   SWITCH COUNT\n      CASE 1, 2\n         GRIP(1)\n   DEFAULT\n      ; nothing to grip\n   ENDSWITCH\n"
 				+ "   ;FOLD MOVE\n      I = 1\n      WHILE (I <= N)\n         STEP(I)\n         I = (I + 1)\n      ENDWHILE\n   ;ENDFOLD\n   DONE:\nEND\n"
 				+ "DEFFCT INT TWICE(V :IN)\n   INT V\n   RETURN (V * 2)\nENDFCT\n; ENDFOLD", code[1]);
+
+			KRLMemberMethod broken = new KRLMemberMethod("BROKEN");
+			broken.Statements.Add(new KRLAssignStatement(Var("COUNT"), null));
+			module.Members.Add(broken);
+			Assert.Throws<ArgumentNullException>(() => Generate(module));
 		}
 
 		[Fact]
@@ -101,6 +106,18 @@ namespace KrcFileLib.Tests
 			color.Members.Add(new KRLMemberVariable { Name = "BLUE" });
 			generator.GenerateCodeFromType(color, data, source, null);
 			Assert.Equal("ENUM COLOR RED, BLUE" + nl, data.ToString());
+
+			KRLMemberVariable x = new KRLMemberVariable { Name = "X" };
+			x.Type.TypeName = "int";
+			KRLSimpleTypeDeclaration point = new KRLSimpleTypeDeclaration { Name = "PNT", IsStruct = true };
+			point.Members.Add(x);
+			StringWriter pointData = new StringWriter();
+			generator.GenerateCodeFromType(point, pointData, new StringWriter(), null);
+			Assert.Equal("STRUC PNT INT X" + nl, pointData.ToString());
+
+			KRLMethodInvokeExpression grip = new KRLMethodInvokeExpression { Method = new KRLMethodReferenceExpression(null, "GRIP") };
+			grip.Parameters.Add(new KRLPrimitiveExpression(1));
+			Assert.Equal("GRIP(1)", Expression(grip));
 
 			Assert.Equal("(X + 1)", Expression(new KRLBinaryOperatorExpression(Var("X"), KRLCodeBinaryOperatorType.Add, new KRLPrimitiveExpression(1))));
 			Assert.Equal("A = 2" + nl, source.ToString());

@@ -1595,6 +1595,9 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 		/// </summary>
 		public KRLExpressionCollection Parameters {
 			get {
+				if (this.parameters == null) {
+					this.parameters = new KRLExpressionCollection();
+				}
 				return this.parameters;
 			}
 		}

@@ -331,6 +331,10 @@ namespace BelneVel.KrcFileLib.Code
                 }
                 outputSource = new IndentedTextWriter(sourceW, o.IndentString);
             }
+            if (setO || setS)
+            {
+                options = o;
+            }
             currentMember = null;
 			try 
 			{
@@ -418,6 +422,7 @@ namespace BelneVel.KrcFileLib.Code
             }
 			catch(Exception)
 			{
+				throw;
 			}
         }
 
