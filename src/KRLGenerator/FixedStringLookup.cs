@@ -34,7 +34,7 @@ namespace BelneVel.KrcFileLib.Code {
             for (int pos = 0; pos < value.Length; pos++) {
                 char c;
                 if (ignoreCase) {
-                    c = char.ToLower(value[pos], CultureInfo.CurrentCulture);
+                    c = char.ToLower(value[pos], CultureInfo.InvariantCulture);
                 } else {
                     c = value[pos];
                 }

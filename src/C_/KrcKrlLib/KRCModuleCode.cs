@@ -21,7 +21,7 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 		/// <value>
 		/// The optional user data collection.
 		/// </value>
-		public ICollection UserData {
+		public IDictionary UserData {
 			get {
 				if (userData == null) {
 					userData = new ListDictionary();

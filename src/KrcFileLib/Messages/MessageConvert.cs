@@ -10,7 +10,7 @@ namespace BelneVel.KrcFileLib.Messages
 		public static Cross3Krc.TKMessage ToTKMessage(MessageData msg)
 		{
 			Cross3Krc.TKMessage msgInternal = new Cross3Krc.TKMessage();
-			msgInternal.bDBCause = 0;
+			msgInternal.bDBCause = msg.IsSourceDB ? 1 : 0;
 			msgInternal.bstrCause = msg.Source;
 			msgInternal.bstrDBMessage = msg.DBMessage;
 			msgInternal.bstrDBModule = msg.DBModuleName;

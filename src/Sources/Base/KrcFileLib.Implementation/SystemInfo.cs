@@ -29,9 +29,10 @@ namespace BelneVel.KrcFileLib.Implementation {
 				string result = "";
 				try
 					{
-					RegistryKey machineKey = Registry.LocalMachine.OpenSubKey("SOFTWARE").OpenSubKey("LANDALIA Roboter GmbH").OpenSubKey("Version");
-					result = machineKey.GetValue("InstallationDir").ToString();
-					machineKey.Close();
+					using (RegistryKey softwareKey = Registry.LocalMachine.OpenSubKey("SOFTWARE"))
+					using (RegistryKey makerKey = softwareKey.OpenSubKey("LANDALIA Roboter GmbH"))
+					using (RegistryKey machineKey = makerKey.OpenSubKey("Version"))
+						result = machineKey.GetValue("InstallationDir").ToString();
 					}
 				catch (NullReferenceException) {}
 				if (result.Length == 0)
@@ -53,9 +54,12 @@ namespace BelneVel.KrcFileLib.Implementation {
 				string result = "";
 				try
 					{
-					RegistryKey machineKey = Registry.LocalMachine.OpenSubKey("SOFTWARE").OpenSubKey("LANDALIA Roboter GmbH").OpenSubKey("Cross3").OpenSubKey("Manager").OpenSubKey("File");
-					result = machineKey.GetValue("MirrorPath").ToString();
-					machineKey.Close();
+					using (RegistryKey softwareKey = Registry.LocalMachine.OpenSubKey("SOFTWARE"))
+					using (RegistryKey makerKey = softwareKey.OpenSubKey("LANDALIA Roboter GmbH"))
+					using (RegistryKey cross3Key = makerKey.OpenSubKey("Cross3"))
+					using (RegistryKey managerKey = cross3Key.OpenSubKey("Manager"))
+					using (RegistryKey machineKey = managerKey.OpenSubKey("File"))
+						result = machineKey.GetValue("MirrorPath").ToString();
 					}
 				catch (NullReferenceException) {}
 				if (result == String.Empty)

@@ -164,7 +164,8 @@ namespace BelneVel.KrcFileLib
 			string strFullName = System.IO.Path.Combine(FullPath, path);
 			strFullName = System.IO.Path.GetFullPath(strFullName);
 			
-			if (string.Compare(FullPath, 0, strFullName, 0, FullPath.Length, true, CultureInfo.InvariantCulture) != 0)
+			if (string.Compare(FullPath, 0, strFullName, 0, FullPath.Length, true, CultureInfo.InvariantCulture) != 0
+				|| (strFullName.Length > FullPath.Length && "\\/".IndexOf(FullPath[FullPath.Length - 1]) < 0 && "\\/".IndexOf(strFullName[FullPath.Length]) < 0))
 				throw new ArgumentException("Argument_InvalidSubPath", path);				
 
 			System.IO.Directory.CreateDirectory(strFullName);
