@@ -146,11 +146,13 @@ namespace BelneVel.KrcFileLib.Implementation
     }
     
     private static CrossKrc.ICKAsyncFile _asyncFile = null;
+    private static readonly object _asyncFileLock = new object();
     
     private static CrossKrc.ICKAsyncFile AsyncFile
     {
       get
       {
+        lock (_asyncFileLock)
         if (_asyncFile == null)
         {
           object tmp = new CrossKrc.KrcServiceFactoryClass();
