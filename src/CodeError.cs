@@ -1,6 +1,4 @@
 using BelneVel.KrcFileLib.Implementation;
-using BelneVel.KrcFileLib.Code;
-using BelneVel.KrcFileLib.Code.KRLDOM;
 
 namespace BelneVel.KrcFileLib
 {

@@ -1,7 +1,5 @@
 using System.IO;
 using BelneVel.KrcFileLib.Implementation;
-using BelneVel.KrcFileLib.Code;
-using BelneVel.KrcFileLib.Code.KRLDOM;
 using System;
 namespace BelneVel.KrcFileLib
 {

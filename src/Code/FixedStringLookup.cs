@@ -1,7 +1,4 @@
-using System;
 using System.Globalization;
-using System.Resources;
-using BelneVel.KrcFileLib.Code.KRLDOM;
 
 namespace BelneVel.KrcFileLib.Code {
     /// <summary>

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.Text.RegularExpressions;
-using System.Runtime.CompilerServices;
-using BelneVel.KrcFileLib.Code;
 
 namespace BelneVel.KrcFileLib.Code
 {

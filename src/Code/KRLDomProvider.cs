@@ -1,5 +1,3 @@
-using BelneVel.KrcFileLib.Code.KRLDOM;
-
 namespace BelneVel.KrcFileLib.Code
 {
     /// <summary>

@@ -1,6 +1,4 @@
-using System.CodeDom;
 using System;
-using BelneVel.KrcFileLib.Code;
 using BelneVel.KrcFileLib.Code.KRLDOM;
 
 namespace BelneVel.KrcFileLib.Code

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using System.Resources;
 using System.Text;
 using System.Text.RegularExpressions;
 using BelneVel.KrcFileLib.Code.KRLDOM;

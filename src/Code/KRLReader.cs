@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Xml;
-using System.IO.Compression;
-using BelneVel.KrcFileLib.Implementation;
 
 namespace BelneVel.KrcFileLib.Code
 {

@@ -1,6 +1,4 @@
 using System.IO;
-using System.IO.Compression;
-using BelneVel.KrcFileLib.Implementation;
 
 namespace BelneVel.KrcFileLib.Code
 {

@@ -2,9 +2,6 @@ using System;
 
 using CrossKrc = PrimaryInterOp.Cross3Krc;
 
-using BelneVel.KRCModel;
-using BelneVel.KrcFileLib.Messages;
-
 namespace BelneVel.KrcFileLib.Implementation
 {
   public sealed class KRCAsyncFileCommands

@@ -1,7 +1,6 @@
 namespace BelneVel.KrcFileLib.Implementation
 {
 	using System;
-	using System.Xml.Serialization;
 	using System.Collections.Specialized;
 	using PrimaryInterOp.Cross3Krc;
 	using System.Runtime.InteropServices;

@@ -3,7 +3,6 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 	using System;
 	using System.Collections;
 	using System.Collections.Specialized;
-	using BelneVel.KrcFileLib.Implementation;
 
 
 	/// <summary>
