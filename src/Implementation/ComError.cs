@@ -10,7 +10,7 @@ namespace BelneVel.KrcFileLib.Implementation
 {
   internal sealed class ComError
   {
-    public static readonly uint E_FAIL = (uint)0x80004005;
+    public static readonly uint E_FAIL = 0x80004005;
     
     internal static Exception Handling(CrossKrc.IKSyncError err, COMException ex)
     {

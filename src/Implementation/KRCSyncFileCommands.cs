@@ -155,7 +155,7 @@ namespace BelneVel.KrcFileLib.Implementation
 		{
 			try
 			{
-				return (string)SyncFile.GetFullName(krcName);
+				return SyncFile.GetFullName(krcName);
 			}
 			catch (COMException err)
 			{
@@ -167,7 +167,7 @@ namespace BelneVel.KrcFileLib.Implementation
 		{
 			try
 			{
-				return (string)SyncFile.GetKrcName(fullName);
+				return SyncFile.GetKrcName(fullName);
 			}
 			catch (COMException err)
 			{

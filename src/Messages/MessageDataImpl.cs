@@ -98,24 +98,18 @@ namespace BelneVel.KrcFileLib.Messages
 
 		public override bool[] AreParamsDB
 		{
-			get { return ((bool[])(msgInternal.varDBParams)); }
+			get { return (bool[])msgInternal.varDBParams; }
 		}
 
 		public override string[] Parameter
 		{
-			get { return ((string[])(msgInternal.varParams)); }
+			get { return (string[])msgInternal.varParams; }
 		}
 		#endregion
 
 		#region Events
 
 		private MessageEventHandler confirmedHandlers;
-
-		private event MessageEventHandler confirmedEvent
-		{
-			add { confirmedHandlers = (MessageEventHandler)Delegate.Combine(confirmedHandlers, value); }
-			remove { confirmedHandlers = (MessageEventHandler)Delegate.Remove(confirmedHandlers, value); }
-		}
 
 		public override event MessageEventHandler Confirmed
 		{
@@ -124,12 +118,6 @@ namespace BelneVel.KrcFileLib.Messages
 		}
 
 		private MessageEventHandler removedHandlers;
-
-		private event MessageEventHandler removedEvent
-		{
-			add { removedHandlers = (MessageEventHandler)Delegate.Combine(removedHandlers, value); }
-			remove { removedHandlers = (MessageEventHandler)Delegate.Remove(removedHandlers, value); }
-		}
 
 		public override event MessageEventHandler Removed
 		{
