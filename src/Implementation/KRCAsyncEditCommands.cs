@@ -110,10 +110,10 @@ namespace BelneVel.KrcFileLib.Implementation
       {
         if (_asyncEdit == null)
         {
-          object tmp = new CrossKrc.KrcServiceFactoryClass();
-          _asyncEdit = (CrossKrc.ICKAsyncEdit2)((CrossKrc.IKServiceFactory)tmp).GetService("WBC_KrcLib.AsyncEdit", "KrcFileLib");
-          if (System.Runtime.InteropServices.Marshal.IsComObject(tmp))
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(tmp);
+          CrossKrc.KrcServiceFactory factory = new CrossKrc.KrcServiceFactoryClass();
+          _asyncEdit = (CrossKrc.ICKAsyncEdit2)factory.GetService("WBC_KrcLib.AsyncEdit", "KrcFileLib");
+          if (System.Runtime.InteropServices.Marshal.IsComObject(factory))
+            System.Runtime.InteropServices.Marshal.ReleaseComObject(factory);
         }
         return _asyncEdit;
       }

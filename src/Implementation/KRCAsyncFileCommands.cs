@@ -152,10 +152,10 @@ namespace BelneVel.KrcFileLib.Implementation
         lock (_asyncFileLock)
         if (_asyncFile == null)
         {
-          object tmp = new CrossKrc.KrcServiceFactoryClass();
-          _asyncFile = (CrossKrc.ICKAsyncFile)((CrossKrc.IKServiceFactory)tmp).GetService("WBC_KrcLib.AsyncFile", "KrcFileLib");
-          if (System.Runtime.InteropServices.Marshal.IsComObject(tmp))
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(tmp);
+          CrossKrc.KrcServiceFactory factory = new CrossKrc.KrcServiceFactoryClass();
+          _asyncFile = (CrossKrc.ICKAsyncFile)factory.GetService("WBC_KrcLib.AsyncFile", "KrcFileLib");
+          if (System.Runtime.InteropServices.Marshal.IsComObject(factory))
+            System.Runtime.InteropServices.Marshal.ReleaseComObject(factory);
         }
         return _asyncFile;
       }

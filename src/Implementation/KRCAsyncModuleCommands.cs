@@ -18,10 +18,10 @@ namespace BelneVel.KrcFileLib.Implementation
 			{
 				if (_asyncModule == null)
 				{
-					KrcServiceFactory factoryOBJ = new KrcServiceFactoryClass();
-					_asyncModule = (PrimaryInterOp.Cross3Krc.ICKAsyncModule)factoryOBJ.GetService("WBC_KrcLib.AsyncModule", "KrcFileLib");
-					if (Marshal.IsComObject(factoryOBJ))
-						Marshal.ReleaseComObject(factoryOBJ);
+					KrcServiceFactory factory = new KrcServiceFactoryClass();
+					_asyncModule = (ICKAsyncModule)factory.GetService("WBC_KrcLib.AsyncModule", "KrcFileLib");
+					if (Marshal.IsComObject(factory))
+						Marshal.ReleaseComObject(factory);
 				}
 				return _asyncModule;
 			}

@@ -16,10 +16,10 @@ namespace BelneVel.KrcFileLib.Implementation
 			{
 				if (_syncCodeError == null)
 				{
-					Cross3Krc.KrcServiceFactory krc = new Cross3Krc.KrcServiceFactoryClass();
-					_syncCodeError = (Cross3Krc.ICKSyncCodeError) krc.GetService("WBC_KrcLib.SyncCodeError", "KrcFile");
-					if (Marshal.IsComObject(krc))
-						Marshal.ReleaseComObject(krc);
+					Cross3Krc.KrcServiceFactory factory = new Cross3Krc.KrcServiceFactoryClass();
+					_syncCodeError = (Cross3Krc.ICKSyncCodeError) factory.GetService("WBC_KrcLib.SyncCodeError", "KrcFile");
+					if (Marshal.IsComObject(factory))
+						Marshal.ReleaseComObject(factory);
 				}
 				return _syncCodeError;
 			}

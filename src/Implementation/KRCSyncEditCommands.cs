@@ -19,10 +19,10 @@ namespace BelneVel.KrcFileLib.Implementation
 			{
 				if (_syncFile == null)
 				{
-					Cross3Krc.KrcServiceFactory krc = new Cross3Krc.KrcServiceFactoryClass();
-					_syncFile = (Cross3Krc.ICKSyncFile) krc.GetService("WBC_KrcLib.SyncFile", "KrcFile");
-					if (Marshal.IsComObject(krc))
-						Marshal.ReleaseComObject(krc);
+					Cross3Krc.KrcServiceFactory factory = new Cross3Krc.KrcServiceFactoryClass();
+					_syncFile = (Cross3Krc.ICKSyncFile) factory.GetService("WBC_KrcLib.SyncFile", "KrcFile");
+					if (Marshal.IsComObject(factory))
+						Marshal.ReleaseComObject(factory);
 				}
 				return _syncFile;
 			}
@@ -36,10 +36,10 @@ namespace BelneVel.KrcFileLib.Implementation
 			{
 				if (_syncEdit == null)
 				{
-					Cross3Krc.KrcServiceFactory krc = new Cross3Krc.KrcServiceFactoryClass();
-					_syncEdit = (Cross3Krc.ICKSyncEdit2) krc.GetService("WBC_KrcLib.SyncEdit", "KrcFile");
-					if (Marshal.IsComObject(krc))
-						Marshal.ReleaseComObject(krc);
+					Cross3Krc.KrcServiceFactory factory = new Cross3Krc.KrcServiceFactoryClass();
+					_syncEdit = (Cross3Krc.ICKSyncEdit2) factory.GetService("WBC_KrcLib.SyncEdit", "KrcFile");
+					if (Marshal.IsComObject(factory))
+						Marshal.ReleaseComObject(factory);
 				}
 				return _syncEdit;
 			}

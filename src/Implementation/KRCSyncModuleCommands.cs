@@ -17,10 +17,10 @@ namespace BelneVel.KrcFileLib.Implementation
 			{
 				if (_syncModule == null)
 				{
-					Cross3Krc.KrcServiceFactory krc = new Cross3Krc.KrcServiceFactoryClass();
-					_syncModule = (Cross3Krc.ICKSyncModule) krc.GetService("WBC_KrcLib.SyncModule", "KrcFile");
-					if (Marshal.IsComObject(krc))
-						Marshal.ReleaseComObject(krc);
+					Cross3Krc.KrcServiceFactory factory = new Cross3Krc.KrcServiceFactoryClass();
+					_syncModule = (Cross3Krc.ICKSyncModule) factory.GetService("WBC_KrcLib.SyncModule", "KrcFile");
+					if (Marshal.IsComObject(factory))
+						Marshal.ReleaseComObject(factory);
 				}
 				return _syncModule;
 			}
