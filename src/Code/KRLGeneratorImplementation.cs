@@ -146,7 +146,7 @@ namespace BelneVel.KrcFileLib.Code
 
 		#endregion
 
-		#region Overrided methods from KRLGeneratorDOM
+		#region Overrided statement methods from KRLGenerator
 
 		protected override void GenerateAssignStatement(KRLAssignStatement e)
 		{
@@ -265,7 +265,7 @@ namespace BelneVel.KrcFileLib.Code
 
 		#endregion
 
-		#region Overrided methods from KRLGeneratorDOMExpressions
+		#region Overrided expression methods from KRLGenerator
 
 		protected override void GenerateArgumentRefereneExpression(KRLArgumentRefereneExpression e)
 		{

@@ -31,8 +31,8 @@ namespace BelneVel.KrcFileLib.Implementation
 		{ }
 
 		/// <summary>
-		/// Begins the asyncronous <see cref="BelneVel.KrcFileLib.Implementation.KRCAsyncOperations.GetModuleProperties"/>
-		/// call. Use <see cref="BelneVel.KrcFileLib.Implementation.KRCAsyncOperations.EndGetModuleProperties"/> to get the operation results
+		/// Begins the asyncronous <see cref="KRCSyncModuleCommands.GetProperties"/>
+		/// call. Use <see cref="EndGetProperties"/> to get the operation results
 		/// </summary>
 		public static IAsyncResult BeginGetProperties(string name, ModuleInfoPropertyFlags mask, AsyncCallback callback, object asyncState)
 		{
@@ -47,8 +47,8 @@ namespace BelneVel.KrcFileLib.Implementation
 		}
 
 		/// <summary>
-		/// Begins the asyncronous <see cref="KrcFileLib.SimpleModule.GetUserAttribute"/>
-		/// call. Use <see cref="KrcFileLib.KRCAsyncModuleCommands.EndGetUserAttribute"/> to get the operation results
+		/// Begins the asyncronous <see cref="KRCSyncModuleCommands.GetUserAttribute"/>
+		/// call. Use <see cref="EndGetUserAttribute"/> to get the operation results
 		/// </summary>
 		public static IAsyncResult BeginGetUserAttribute(string fullName, string attribute,
 															AsyncCallback callback, object asyncState)

@@ -16,7 +16,7 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 
         /// <summary>
         ///    <para>
-        ///       Initializes a new instance of <see cref='System.CodeDom.KRLAssignStatement'/>
+        ///       Initializes a new instance of <see cref='KRLArrayElementAssignStatement'/>
         ///       class.
         ///    </para>
         /// </summary>

@@ -15,7 +15,7 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 
         /// <summary>
         ///    <para>
-        ///       Initializes a new instance of <see cref='System.CodeDom.KRLMethodReturnStatement'/> class
+        ///       Initializes a new instance of <see cref='KRLCodeMethodReturnStatement'/> class
         ///       using the specified expression.
         ///    </para>
         /// </summary>

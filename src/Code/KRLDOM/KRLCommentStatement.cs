@@ -15,7 +15,7 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 
         /// <summary>
         ///    <para>
-        ///       Initializes a new instance of <see cref='System.CodeDom.KRLCommentStatement'/> class.
+        ///       Initializes a new instance of <see cref='KRLCommentStatement'/> class.
         ///    </para>
         /// </summary>
         public KRLCommentStatement(KRLComment comment)
@@ -25,7 +25,7 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 
         /// <summary>
         ///    <para>
-        ///       Initializes a new instance of <see cref='System.CodeDom.KRLCommentStatement'/>.
+        ///       Initializes a new instance of <see cref='KRLCommentStatement'/>.
         ///    </para>
         /// </summary>
         public KRLCommentStatement(string text)

@@ -19,7 +19,7 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 
         /// <summary>
         ///    <para>
-        ///       Initializes a new instance of <see cref='System.CodeDom.KRLConditionStatement'/> class using the specified condition and the statements
+        ///       Initializes a new instance of <see cref='KRLConditionStatement'/> class using the specified condition and the statements
         ///       to use when condition is met.
         ///    </para>
         /// </summary>
@@ -32,7 +32,7 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 
         /// <summary>
         ///    <para>
-        ///       Initializes a new instance of <see cref='System.CodeDom.KRLConditionStatement'/> class using the specified condition and the statements
+        ///       Initializes a new instance of <see cref='KRLConditionStatement'/> class using the specified condition and the statements
         ///       to use when condition is met or not.
         ///    </para>
         /// </summary>

@@ -15,7 +15,7 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 
         /// <summary>
         ///    <para>
-        ///       Initializes a new instance of <see cref='System.CodeDom.KRLExpressionStatement'/>
+        ///       Initializes a new instance of <see cref='KRLExpressionStatement'/>
         ///       class using the specified expression.
         ///    </para>
         /// </summary>

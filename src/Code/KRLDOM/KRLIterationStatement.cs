@@ -17,7 +17,7 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 
         /// <summary>
         ///    <para>
-        ///       Initializes a new instance of <see cref='System.CodeDom.KRLIterationStatement'/>
+        ///       Initializes a new instance of <see cref='KRLIterationStatement'/>
         ///       class.
         ///    </para>
         /// </summary>

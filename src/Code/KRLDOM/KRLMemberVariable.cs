@@ -15,7 +15,7 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM {
         }
 
         /// <summary>
-        ///  Initializes a new instance of <see cref='System.CodeDom.KRLMemberVariable'/> class
+        ///  Initializes a new instance of <see cref='KRLMemberVariable'/> class
         ///  using the specified name and type.
         /// </summary>
         public KRLMemberVariable(Type type, string name) { 
@@ -24,7 +24,7 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM {
         }
 
         /// <summary>
-        ///  Initializes a new instance of <see cref='System.CodeDom.KRLMemberVariable'/> class
+        ///  Initializes a new instance of <see cref='KRLMemberVariable'/> class
         ///  using the specified name and type.
         /// </summary>
         public KRLMemberVariable(string type, string name) { 

@@ -56,9 +56,9 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 
         /// <summary>
         ///    <para>
-        ///       Initializes a new instance of <see cref='System.CodeDom.KRLSwitchStatement'/> class using the specified expression,
-        ///       a collection of <see cref='System.CodeDom.KRLCaseStatement'/> objects, and a collection of
-        ///       default <see cref='System.CodeDom.KRLStatement'/>s.
+        ///       Initializes a new instance of <see cref='KRLSwitchStatement'/> class using the specified expression,
+        ///       a collection of <see cref='KRLCaseStatement'/> objects, and a collection of
+        ///       default <see cref='KRLStatement'/>s.
         ///    </para>
         /// </summary>
         public KRLSwitchStatement(KRLExpression selection, KRLStatementCollection caseStatements,
@@ -71,7 +71,7 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 
         /// <summary>
         ///    <para>
-        ///       Gets or sets the collection of <see cref='System.CodeDom.KRLCaseStatement'/> objects.
+        ///       Gets or sets the collection of <see cref='KRLCaseStatement'/> objects.
         ///    </para>
         /// </summary>
         public KRLStatementCollection CaseStatements
