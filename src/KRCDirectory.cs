@@ -20,9 +20,9 @@ namespace BelneVel.KrcFileLib
 
 		public static KRCDirectoryInfo CreateDirectory(string path)
 		{
-			KRCDirectoryInfo foo = new KRCDirectoryInfo(path);
-			foo.Create();
-			return foo;
+			KRCDirectoryInfo directory = new KRCDirectoryInfo(path);
+			directory.Create();
+			return directory;
 		}
 		
 		public static void Delete(string path)

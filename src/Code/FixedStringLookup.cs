@@ -16,9 +16,9 @@ namespace BelneVel.KrcFileLib.Code {
         // the boolean input flag.
         //
         internal static bool Contains(string[][] lookupTable, string value, bool ignoreCase) {
-            int linearSearchThreshold = value.Length;
-            if (linearSearchThreshold > 0 && linearSearchThreshold - 1 < lookupTable.Length) {
-                string[] array = lookupTable[linearSearchThreshold - 1];
+            int length = value.Length;
+            if (length > 0 && length - 1 < lookupTable.Length) {
+                string[] array = lookupTable[length - 1];
                 if (array != null)
                     return Contains(array, value, ignoreCase);
             }

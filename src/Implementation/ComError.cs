@@ -16,8 +16,8 @@ namespace BelneVel.KrcFileLib.Implementation
     {
       if (ex.ErrorCode != unchecked((int)E_FAIL))
         return ex;
-      MessageData mess = new MessageDataImpl(err.GetLastError());
-			return new BelneVel.KRCModel.KRCException(mess, String.Format("{0}#{1}: {2}", mess.DBModuleName, mess.MessageNo, mess.DBMessage), ex);
+      MessageData message = new MessageDataImpl(err.GetLastError());
+			return new BelneVel.KRCModel.KRCException(message, String.Format("{0}#{1}: {2}", message.DBModuleName, message.MessageNo, message.DBMessage), ex);
     }
   }
 }

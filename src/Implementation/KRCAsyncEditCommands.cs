@@ -32,19 +32,19 @@ namespace BelneVel.KrcFileLib.Implementation
 			
 			internal static void CheckEndCommand(Commands command, IAsyncResult asyncResult)
 			{
-				KRCEditAsyncResult fsar = asyncResult as KRCEditAsyncResult;
+				KRCEditAsyncResult ar = asyncResult as KRCEditAsyncResult;
 				if (asyncResult == null)
 					throw new ArgumentNullException("asyncResult");
-				if (fsar == null)
+				if (ar == null)
 					throw new ArgumentException("Wrong AsyncResult", "asyncResult");
-				if (fsar.command != command)
+				if (ar.command != command)
 					throw new ArgumentException("Wrong AsyncResult", "asyncResult");
-				if (fsar.endXXXCalled)
+				if (ar.endXXXCalled)
 					throw new InvalidOperationException("EndXXX called twice!");
-				fsar.endXXXCalled = true;
-				if (!((IAsyncResult)fsar).IsCompleted)
-					fsar.waitHandle.WaitOne();
-				fsar.ThrowOnError();
+				ar.endXXXCalled = true;
+				if (!((IAsyncResult)ar).IsCompleted)
+					ar.waitHandle.WaitOne();
+				ar.ThrowOnError();
 			}
 
 			#region ICKCallbackEdit Members

@@ -106,10 +106,10 @@ namespace BelneVel.KrcFileLib.Implementation
 		{
 			try
 			{
-				Cross3Krc.EKCodeType intType = 0;
+				Cross3Krc.EKCodeType codeType = 0;
 				lineCount = 0;
-				SyncEdit.GetProperties(handle, ref lineCount, ref intType);
-				type = (CodeTypes)intType;
+				SyncEdit.GetProperties(handle, ref lineCount, ref codeType);
+				type = (CodeTypes)codeType;
 			}
 			catch (COMException err)
 			{

@@ -37,8 +37,8 @@ namespace BelneVel.KrcFileLib.Implementation
 			try
 			{
 				ModuleProperties prop = new ModuleProperties();
-				Cross3Krc.EKItemState intState0 = 0;
-				Cross3Krc.EKItemState intState1 = 0;
+				Cross3Krc.EKItemState itemState0 = 0;
+				Cross3Krc.EKItemState itemState1 = 0;
 				Cross3Krc.EKSourceType type = Cross3Krc.EKSourceType.eKST_Undefined;
 				SyncModule.GetProperties(
 					fullName,
@@ -47,10 +47,10 @@ namespace BelneVel.KrcFileLib.Implementation
 					ref prop.SonCounter, ref prop.Release, ref prop.Predefined, 
 					ref prop.OldParent, ref prop.Parent, ref prop.Visible, 
 					ref prop.Readable, ref prop.Errors, ref prop.Changed, 
-					ref prop.HasData, ref prop.User, ref prop.Comment, ref intState0, ref intState1);
+					ref prop.HasData, ref prop.User, ref prop.Comment, ref itemState0, ref itemState1);
 				prop.SourceType = (SourceTypes)type;
-				prop.ItemState0 = (ItemStates)intState0;
-				prop.ItemState1 = (ItemStates)intState1;
+				prop.ItemState0 = (ItemStates)itemState0;
+				prop.ItemState1 = (ItemStates)itemState1;
 				return prop;
 			}
 			catch (COMException err)
@@ -115,12 +115,12 @@ namespace BelneVel.KrcFileLib.Implementation
 				SyncModule.UserAttributesList(fullName, ref attributes, ref values);
 				string[] attr = (string[])attributes;
 				string[] vals = (string[])values;
-				Hashtable var = new Hashtable(attr.Length);
+				Hashtable result = new Hashtable(attr.Length);
 				for (int i = 0; i < attr.Length; i++)
 				{
-					var.Add(attr[i], vals[i]);
+					result.Add(attr[i], vals[i]);
 				}
-				return var;
+				return result;
 			}
 			catch (COMException err)
 			{

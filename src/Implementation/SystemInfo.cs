@@ -81,9 +81,9 @@ namespace BelneVel.KrcFileLib.Implementation {
 			Match match = regex.Match(pathName);
 			string result = pathName;
 			if (match.Success) {
-    			string mataStr = match.Groups["Meta"].Value;
+    			string metaStr = match.Groups["Meta"].Value;
 				string pathStr = match.Groups["Path"].Value;
-				if (String.Compare(mataStr, "InstallationDir", true) == 0)
+				if (String.Compare(metaStr, "InstallationDir", true) == 0)
 					result = Path.Combine(InstallationPath, pathStr);
 			}
 			else

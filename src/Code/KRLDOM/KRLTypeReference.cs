@@ -15,19 +15,19 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM {
             if (typeName == null || typeName.Length == 0) 
                 throw new ArgumentException("Invalid type!", "typeName");
 
-            int lastOpeningBrackedIndex = typeName.LastIndexOf('[');
-            int lastClosingBrackedIndex = typeName.LastIndexOf(']');
+            int lastOpeningBracketIndex = typeName.LastIndexOf('[');
+            int lastClosingBracketIndex = typeName.LastIndexOf(']');
     
-            bool typeInBrackets = lastOpeningBrackedIndex >= 0 && lastClosingBrackedIndex == typeName.Length - 1;
+            bool typeInBrackets = lastOpeningBracketIndex >= 0 && lastClosingBracketIndex == typeName.Length - 1;
             
             if (typeInBrackets) {
                 arrayRank = 1;
-                for (int i = lastOpeningBrackedIndex + 1; i < lastClosingBrackedIndex; i++) {
+                for (int i = lastOpeningBracketIndex + 1; i < lastClosingBracketIndex; i++) {
                     if (typeName[i] == ',') 
                         arrayRank++;
                 }
                 this.typeName = null;
-                arrayElementType  = new KRLTypeReference(typeName.Substring(0, lastOpeningBrackedIndex));
+                arrayElementType  = new KRLTypeReference(typeName.Substring(0, lastOpeningBracketIndex));
             } else {
                 this.typeName = typeName;
                 arrayRank     = 0;
