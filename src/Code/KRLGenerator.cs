@@ -405,25 +405,18 @@ namespace BelneVel.KrcFileLib.Code
         
         private void GenerateMethods(KRLTypeDeclaration e)
         {
-            try 
+            foreach( KRLTypeMember kid in e.Members) 
             {
-                foreach( KRLTypeMember kid in e.Members) 
+                if(kid is KRLMemberMethod) 
                 {
-                    if(kid is KRLMemberMethod) 
-                    {
-                        currentMember = kid;
-                        if (options.BlankLinesBetweenMembers)
-                            CurrentOutput.WriteLine();
-                        GenerateCommentStatements(currentMember.Comments);
-                        KRLMemberMethod method = (KRLMemberMethod)kid;
-                        GenerateMethod(method, e);
-                    }
+                    currentMember = kid;
+                    if (options.BlankLinesBetweenMembers)
+                        CurrentOutput.WriteLine();
+                    GenerateCommentStatements(currentMember.Comments);
+                    KRLMemberMethod method = (KRLMemberMethod)kid;
+                    GenerateMethod(method, e);
                 }
             }
-			catch(Exception)
-			{
-				throw;
-			}
         }
 
         protected void GenerateStatements(KRLStatementCollection statements) 
@@ -956,7 +949,7 @@ namespace BelneVel.KrcFileLib.Code
                 {
                     p[i] = ',';
                 }
-                retvar += retvar +  new string(p) ;
+                retvar = new string(p);
             }
             return retvar;
         }

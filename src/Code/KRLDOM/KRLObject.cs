@@ -103,7 +103,7 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 		/// <param name="index">The zero-based index of the <see cref="KrcFileLib.Code.KRLDOM.KRLStatement"/>.</param>
 		public KRLStatement this[int index] {
 			get {
-				return ((KRLStatement)(List[index]));
+				return (KRLStatement)List[index];
 			}
 			set {
 				List[index] = value;
@@ -142,7 +142,7 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 			if (value == null) {
 				throw new ArgumentNullException("value");
 			}
-			for (int i = 0; ((i) < (value.Count)); i = ((i) + (1))) {
+			for (int i = 0; i < value.Count; i++) {
 				this.Add(value[i]);
 			}
 		}
@@ -157,7 +157,7 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 			if (value == null) {
 				throw new ArgumentNullException("value");
 			}
-			for (int i = 0; ((i) < (value.Length)); i = ((i) + (1))) {
+			for (int i = 0; i < value.Length; i++) {
 				this.Add(value[i]);
 			}
 		}
@@ -259,7 +259,7 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 		/// <param name="index">The zero-based index of the <see cref="KrcFileLib.Code.KRLDOM.KRLCommentStatement"/>.</param>
 		public KRLCommentStatement this[int index] {
 			get {
-				return ((KRLCommentStatement)(List[index]));
+				return (KRLCommentStatement)List[index];
 			}
 			set {
 				List[index] = value;
@@ -285,7 +285,7 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 			if (value == null) {
 				throw new ArgumentNullException("value");
 			}
-			for (int i = 0; ((i) < (value.Count)); i = ((i) + (1))) {
+			for (int i = 0; i < value.Count; i++) {
 				this.Add(value[i]);
 			}
 		}
@@ -299,7 +299,7 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 			if (value == null) {
 				throw new ArgumentNullException("value");
 			}
-			for (int i = 0; ((i) < (value.Length)); i = ((i) + (1))) {
+			for (int i = 0; i < value.Length; i++) {
 				this.Add(value[i]);
 			}
 		}
@@ -402,7 +402,7 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 		/// <param name="index">The zero-based index of the <see cref="KrcFileLib.Code.KRLDOM.KRLExpression"/>.</param>
 		public KRLExpression this[int index] {
 			get {
-				return ((KRLExpression)(List[index]));
+				return (KRLExpression)List[index];
 			}
 			set {
 				List[index] = value;
@@ -428,7 +428,7 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 			if (value == null) {
 				throw new ArgumentNullException("value");
 			}
-			for (int i = 0; ((i) < (value.Count)); i = ((i) + (1))) {
+			for (int i = 0; i < value.Count; i++) {
 				this.Add(value[i]);
 			}
 		}
@@ -443,7 +443,7 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 			if (value == null) {
 				throw new ArgumentNullException("value");
 			}
-			for (int i = 0; ((i) < (value.Length)); i = ((i) + (1))) {
+			for (int i = 0; i < value.Length; i++) {
 				this.Add(value[i]);
 			}
 		}
@@ -545,7 +545,7 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 		/// <param name="index">The zero-based index of the <see cref="KrcFileLib.Code.KRLDOM.KRLArrayElementAssignStatement"/>.</param>
 		public KRLArrayElementAssignStatement this[int index] {
 			get {
-				return ((KRLArrayElementAssignStatement)(List[index]));
+				return (KRLArrayElementAssignStatement)List[index];
 			}
 			set {
 				List[index] = value;
@@ -571,7 +571,7 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 			if (value == null) {
 				throw new ArgumentNullException("value");
 			}
-			for (int i = 0; ((i) < (value.Count)); i = ((i) + (1))) {
+			for (int i = 0; i < value.Count; i++) {
 				this.Add(value[i]);
 			}
 		}
@@ -585,7 +585,7 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 			if (value == null) {
 				throw new ArgumentNullException("value");
 			}
-			for (int i = 0; ((i) < (value.Length)); i = ((i) + (1))) {
+			for (int i = 0; i < value.Length; i++) {
 				this.Add(value[i]);
 			}
 		}
@@ -689,7 +689,7 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 		/// <param name="index">The zeo-based index of the <see cref="KrcFileLib.Code.KRLDOM.KRLTypeDeclaration"/>.</param>
 		public KRLTypeDeclaration this[int index] {
 			get {
-				return ((KRLTypeDeclaration)(List[index]));
+				return (KRLTypeDeclaration)List[index];
 			}
 			set {
 				List[index] = value;
@@ -718,7 +718,7 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 			if (value == null) {
 				throw new ArgumentNullException("value");
 			}
-			for (int i = 0; ((i) < (value.Count)); i = ((i) + (1))) {
+			for (int i = 0; i < value.Count; i++) {
 				this.Add(value[i]);
 			}
 		}
@@ -733,7 +733,7 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 			if (value == null) {
 				throw new ArgumentNullException("value");
 			}
-			for (int i = 0; ((i) < (value.Length)); i = ((i) + (1))) {
+			for (int i = 0; i < value.Length; i++) {
 				this.Add(value[i]);
 			}
 		}
@@ -837,7 +837,7 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 		/// <param name="index">The zeo-based index of the <see cref="KrcFileLib.Code.KRLDOM.KRLParameterDeclarationExpression"/>.</param>
 		public KRLParameterDeclarationExpression this[int index] {
 			get {
-				return ((KRLParameterDeclarationExpression)(List[index]));
+				return (KRLParameterDeclarationExpression)List[index];
 			}
 			set {
 				List[index] = value;
@@ -866,7 +866,7 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 			if (value == null) {
 				throw new ArgumentNullException("value");
 			}
-			for (int i = 0; ((i) < (value.Count)); i = ((i) + (1))) {
+			for (int i = 0; i < value.Count; i++) {
 				this.Add(value[i]);
 			}
 		}
@@ -881,7 +881,7 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 			if (value == null) {
 				throw new ArgumentNullException("value");
 			}
-			for (int i = 0; ((i) < (value.Length)); i = ((i) + (1))) {
+			for (int i = 0; i < value.Length; i++) {
 				this.Add(value[i]);
 			}
 		}
@@ -984,7 +984,7 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 		/// <param name="index">The zeo-based index of the <see cref="KrcFileLib.Code.KRLDOM.KRLTypeMember"/>.</param>
 		public KRLTypeMember this[int index] {
 			get {
-				return ((KRLTypeMember)(List[index]));
+				return (KRLTypeMember)List[index];
 			}
 			set {
 				List[index] = value;
@@ -1013,7 +1013,7 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 			if (value == null) {
 				throw new ArgumentNullException("value");
 			}
-			for (int i = 0; ((i) < (value.Count)); i = ((i) + (1))) {
+			for (int i = 0; i < value.Count; i++) {
 				this.Add(value[i]);
 			}
 		}
@@ -1028,7 +1028,7 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 			if (value == null) {
 				throw new ArgumentNullException("value");
 			}
-			for (int i = 0; ((i) < (value.Length)); i = ((i) + (1))) {
+			for (int i = 0; i < value.Length; i++) {
 				this.Add(value[i]);
 			}
 		}
@@ -1131,7 +1131,7 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 		/// <param name="index">The zeo-based index of the <see cref="KrcFileLib.Code.KRLDOM.KRLModule"/>.</param>
 		public KRLModule this[int index] {
 			get {
-				return ((KRLModule)(List[index]));
+				return (KRLModule)List[index];
 			}
 			set {
 				List[index] = value;
@@ -1157,7 +1157,7 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 			if (value == null) {
 				throw new ArgumentNullException("value");
 			}
-			for (int i = 0; ((i) < (value.Count)); i = ((i) + (1))) {
+			for (int i = 0; i < value.Count; i++) {
 				this.Add(value[i]);
 			}
 		}
@@ -1172,7 +1172,7 @@ namespace BelneVel.KrcFileLib.Code.KRLDOM
 			if (value == null) {
 				throw new ArgumentNullException("value");
 			}
-			for (int i = 0; ((i) < (value.Length)); i = ((i) + (1))) {
+			for (int i = 0; i < value.Length; i++) {
 				this.Add(value[i]);
 			}
 		}
